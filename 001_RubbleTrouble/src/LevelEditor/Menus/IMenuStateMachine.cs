@@ -1,0 +1,7 @@
+namespace RubbleTrouble.Menus
+{
+    public interface IMenuStateMachine
+    {
+        void SetCurrentMenu(Menu aMenu);
+    }
+}

@@ -1,0 +1,56 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using SolveLin.Services;
+using RubbleTrouble.Graphics;
+using RubbleTrouble.Time;
+using RubbleTrouble.Helpers;
+using RubbleTrouble.Levels;
+using RubbleTrouble.Audio;
+using RubbleTrouble.Controls;
+using RubbleTrouble.Screens;
+
+namespace RubbleTrouble.Levels
+{
+    class MediumLevel3 : Level
+    {
+        public MediumLevel3(PlayerData aPlayer1Data,
+                        PlayerData aPlayer2Data,
+                        SpriteFont aFont) :
+            base (aPlayer1Data, aPlayer2Data, aFont)
+        {
+        }
+
+        /// <summary>
+        /// Define level control setup information
+        /// </summary>
+        /// <returns></returns>
+        protected override LevelType DefineLevelData()
+        {
+            var lLevelData = new LevelType("Medium Level 3",               // Text name of level
+                                            "Backgrounds\\cave2",
+                                             LevelStyleType.eCAVE,
+                                             LevelObjectiveType.eCLEAR_ALL_WORK_RIGHTWARDS,
+                                             100,      // Percentage clear target
+                                             250,      // Time available
+                                             230,      // Bonus time 
+                                             0,       // Bonus percent
+                                             "PPPIIEEER",     // Level object percentages
+                                             5, 5, 10, // Bags, Dynamite, Swap
+                                            new string[]{
+                                                        "XXXXXXX...XXXXXXX",
+                                                        ".................",
+                                                        ".......^.^.......",
+                                                        "......{/.L}......",
+                                                        ".....{/...L}.....",
+                                                        "....{/.....L}....",
+                                                        "...{/.......L}...",
+                                                        "..{/.........L}..",
+                                                        ".{/...........L}.",
+                                                        "{/............QL}",
+                                                        "L===============/"
+                                                    });
+
+            return lLevelData;
+        }
+    }
+}

@@ -1,0 +1,58 @@
+namespace RubbleTrouble.Menus
+{
+    using SolveLin.Input;
+    using SolveLin.ScreenContol;
+    using Microsoft.Xna.Framework;
+    using Microsoft.Xna.Framework.Audio;
+    using Microsoft.Xna.Framework.Content;
+    using Microsoft.Xna.Framework.Graphics;
+    using RubbleTrouble.Controls;
+    using SolveLin.Services;
+    using RubbleTrouble.Menus.Transitions;
+    using RubbleTrouble.Menus.MenuOptions;
+
+    internal class PausedOptionsMenu : Menu
+    {
+        private SpriteFont iFont;
+        private GameServicesObjects iGSO;
+
+        public PausedOptionsMenu(ScreenView aScreenView, IMenuStateMachine aStateMachine, SelectorControl aControl1, SelectorControl aControl2, float aDrawLevel)
+            : base(aScreenView, aStateMachine, aControl1, aControl2, aDrawLevel)
+        {
+            iGSO = GameServicesObjects.GetInstance();
+        }
+
+        protected override void LoadMenuContent()
+        {
+            int lButtonHeight;
+            int lButtonWidth;
+            Vector2 lMenuSize;
+            int lMenuStartY;
+            int lMenuStartX;
+            Viewport lViewport;
+
+            iFont = iGSO.Game.Content.Load<SpriteFont>("MenuFont");
+
+            iMenuOptions.Add(new SoundFXOption(iFont, iDrawLevel, Color.White, Color.Cyan, this));
+            iMenuOptions.Add(new MusicOption(iFont, iDrawLevel, Color.White, Color.Cyan, this));
+            iMenuOptions.Add(new PauseMenuOption(iFont, iDrawLevel, Color.White, Color.Cyan, this));
+
+            lViewport = iGSO.Graphics.GraphicsDevice.Viewport;
+            lButtonHeight = lViewport.Height;
+            lButtonWidth = iGSO.Graphics.GraphicsDevice.Viewport.Width;
+
+            lMenuSize = GetMenuSize();
+            lMenuStartY = lButtonHeight / 2 - ((int)(lMenuSize.Y / 2f));
+            lMenuStartX = lButtonWidth / 2 - ((int)(lMenuSize.X / 2f));
+            RepositionMenu(new Vector2(lMenuStartX, lMenuStartY));
+
+            iDelegate = new MainMenuTransitionDelegate(this);
+            iDelegate.InitialiseTransitionIn();
+        }
+
+        protected override void UnloadMenuContent()
+        {
+        }
+
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+using Microsoft.Xna.Framework.Graphics;
+using RubbleTrouble.Screens;
+
+namespace RubbleTrouble.Levels
+{
+    class EasyLevel6 : Level
+    {
+        public EasyLevel6(PlayerData aPlayer1Data, PlayerData aPlayer2Data, SpriteFont aFont)
+            : base(aPlayer1Data, aPlayer2Data, aFont)
+        {
+        }
+
+        protected override LevelType DefineLevelData()
+        {
+            String lName = "Level 3";
+            String lBackgroundTexture = "Backgrounds\\cave3";
+            LevelStyleType lStyle = LevelStyleType.eCave;
+            LevelObjectiveType lObjective = LevelObjectiveType.eNormal;
+            UInt32 lGoldNuggetRequired = 160;
+            UInt32 lTimeForGoldNuggetBonus = 200;
+            UInt32 lTimeForSilverNuggetBonus = 180;
+            UInt32 lTimeLimit = 0;
+            String lRockSizeDefinitionsForLevel = "DEGIMPRRRRRRRSSSS";
+            UInt32 lNumberOfPixelsPerSquareX = 5;
+            UInt32 lNumberOfPixelsPerSquareY = 5;
+            UInt32 lMetresPerPixel = 5;
+            String[] lLevelData = new String[]
+                                        {
+                                            "X........X........X", // 0
+                                            "...................", // 1
+                                            "...................", // 2
+                                            "...................", // 3
+                                            "{===].........[===}", // 4
+                                            "|.................|", // 5
+                                            "|.................|", // 6
+                                            "|.................|", // 7
+                                            "|.................|", // 8
+                                            "|........1.......Q|", // 9
+                                            "L=================/", // 10
+                                        };
+            return new LevelType(lName, lBackgroundTexture, lStyle, lObjective, lGoldNuggetRequired, lTimeForGoldNuggetBonus,
+                lTimeForSilverNuggetBonus, lTimeLimit, lRockSizeDefinitionsForLevel, lNumberOfPixelsPerSquareX, lNumberOfPixelsPerSquareY,
+                lMetresPerPixel, lLevelData);
+        }
+    }
+}

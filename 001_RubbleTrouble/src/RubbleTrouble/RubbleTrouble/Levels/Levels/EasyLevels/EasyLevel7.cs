@@ -1,0 +1,47 @@
+using System;
+using Microsoft.Xna.Framework.Graphics;
+using RubbleTrouble.Screens;
+
+namespace RubbleTrouble.Levels
+{
+    class EasyLevel7 : Level
+    {
+        public EasyLevel7(PlayerData aPlayer1Data, PlayerData aPlayer2Data, SpriteFont aFont)
+            : base(aPlayer1Data, aPlayer2Data, aFont)
+        {
+        }
+
+        protected override LevelType DefineLevelData()
+        {
+            String lName = "`Easy Level 7";
+            String lBackgroundTexture = "Backgrounds\\cave4";
+            LevelStyleType lStyle = LevelStyleType.eCave;
+            LevelObjectiveType lObjective = LevelObjectiveType.eNormal;
+            UInt32 lGoldNuggetRequired = 150;
+            UInt32 lTimeForGoldNuggetBonus = 200;
+            UInt32 lTimeForSilverNuggetBonus = 180;
+            UInt32 lTimeLimit = 0;
+            String lRockSizeDefinitionsForLevel = "SRPMMMIGEEEEDDDDDDDDDD";
+            UInt32 lNumberOfPixelsPerSquareX = 2;
+            UInt32 lNumberOfPixelsPerSquareY = 2;
+            UInt32 lMetresPerPixel = 2;
+            String[] lLevelData = new String[]
+                                        {
+                                            "XXXXXXXXXXXXXXXXXXXX", // 0
+                                            "....................", // 1
+                                            "....................", // 2
+                                            "[]................[]", // 3
+                                            "....................", // 4
+                                            "{=]..............[=}", // 5
+                                            "|..................|", // 6
+                                            "L===]..........[===/", // 7
+                                            "....................", // 8
+                                            ".........1.........Q", // 9
+                                            "[==================]", // 10
+                                        };
+            return new LevelType(lName, lBackgroundTexture, lStyle, lObjective, lGoldNuggetRequired, lTimeForGoldNuggetBonus,
+                lTimeForSilverNuggetBonus, lTimeLimit, lRockSizeDefinitionsForLevel, lNumberOfPixelsPerSquareX, lNumberOfPixelsPerSquareY,
+                lMetresPerPixel, lLevelData);
+        }
+    }
+}

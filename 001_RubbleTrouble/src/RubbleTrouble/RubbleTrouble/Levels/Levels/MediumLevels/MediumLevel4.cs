@@ -1,0 +1,48 @@
+using System;
+using Microsoft.Xna.Framework.Graphics;
+using RubbleTrouble.Screens;
+
+namespace RubbleTrouble.Levels
+{
+    class MediumLevel4 : Level
+    {
+        public MediumLevel4(PlayerData aPlayer1Data, PlayerData aPlayer2Data, SpriteFont aFont)
+            : base(aPlayer1Data, aPlayer2Data, aFont)
+        {
+        }
+
+        protected override LevelType DefineLevelData()
+        {
+            String lName = "Medium Level 4";
+            String lBackgroundTexture = "Backgrounds\\cave3";
+            LevelStyleType lStyle = LevelStyleType.eCave;
+            LevelObjectiveType lObjective = LevelObjectiveType.eNormal;
+            UInt32 lGoldNuggetRequired = 140;
+            UInt32 lTimeForGoldNuggetBonus = 150;
+            UInt32 lTimeForSilverNuggetBonus = 130;
+            UInt32 lTimeLimit = 100;
+            String lRockSizeDefinitionsForLevel = "DREGGSMIIIP";
+            UInt32 lNumberOfPixelsPerSquareX = 5;
+            UInt32 lNumberOfPixelsPerSquareY = 5;
+            UInt32 lMetresPerPixel = 10;
+            String[] lLevelData = new String[]
+                                        {
+                                            "..XX..^..XX..^..XX..", // 0
+                                            "......|......|......", // 1
+                                            "......|......|......", // 2
+                                            "{=].[=/......L=].[=}", // 3
+                                            "|..................|", // 4
+                                            "|..................|", // 5
+                                            "|..................|", // 6
+                                            "L=====}......{=====/", // 7
+                                            "......|......|......", // 8
+                                            "......|......|......", // 9
+                                            "......|......|......", // 10
+                                            "......L======/.....Q", // 11
+                                        };
+            return new LevelType(lName, lBackgroundTexture, lStyle, lObjective, lGoldNuggetRequired, lTimeForGoldNuggetBonus,
+                lTimeForSilverNuggetBonus, lTimeLimit, lRockSizeDefinitionsForLevel, lNumberOfPixelsPerSquareX, lNumberOfPixelsPerSquareY,
+                lMetresPerPixel, lLevelData);
+        }
+    }
+}

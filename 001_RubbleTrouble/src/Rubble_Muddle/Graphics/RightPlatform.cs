@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using Microsoft.Xna.Framework.Graphics;
+using SolveLin.Renderer;
+using SolveLin.Time;
+using Microsoft.Xna.Framework;
+using RubbleTrouble.Levels;
+
+namespace RubbleTrouble.Graphics
+{
+    public class RightPlatform : Platform
+    {
+        public RightPlatform(Level aLevel)
+            : base(aLevel)
+        {}
+        
+        protected override void DefineAnimation()
+        {
+            List<Rectangle> moleFrameList = new List<Rectangle>();
+            Rectangle frame;
+            if (TextureLibrary.GetInstance().GetRectangle("SpriteSheet",
+                TextureLibrary.sLetterToGraphicsName["]"],
+                out frame) == true)
+            {
+                moleFrameList.Add(frame);
+                AnimationList moleFrameImage = new AnimationList(moleFrameList, 0);
+                AddAnimation("STATIC", moleFrameImage);
+            }
+        }
+        
+        public override void PlaySelectedAnimation()
+        {
+            SetAnimation("STATIC");
+        }
+        
+        public override void PlayStaticAnimation()
+        {
+            SetAnimation("STATIC");
+        }
+        
+        public override void PlayFallingAnimation()
+        {
+            SetAnimation("STATIC");
+        }
+        
+        public override void PlayRemoveFromScreenAnimation()
+        {
+            SetAnimation("STATIC");
+        }
+        
+        public override bool IsTheSameTypeAs(GridObject aObject)
+        {
+            return (aObject is RightPlatform);
+        }
+    }
+}
