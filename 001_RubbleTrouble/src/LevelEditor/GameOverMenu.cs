@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 
 using SolveLin.ScreenContol;
-using SolveLin.Audio;
 using SolveLin.Services;
 
 using RubbleTrouble.Levels;

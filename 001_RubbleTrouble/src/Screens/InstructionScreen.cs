@@ -40,7 +40,7 @@ namespace RubbleTrouble.Screens
             iGSO.Graphics.GraphicsDevice.Clear(Color.Black);
 
             SpriteBatch lSpriteBachObj = GameServicesObjects.GetInstance().SpriteBatch;
-            lSpriteBachObj.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.BackToFront, SaveStateMode.None);
+            lSpriteBachObj.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied);
 
             // Draw level to provide demo
             iDemoLevel.Draw(aGameTime);
@@ -103,7 +103,7 @@ namespace RubbleTrouble.Screens
             if (lButton == SelectorControl.ButtonSelectionType.CANCEL)
             {
                 // Back to main menu
-                TransitionEvent(ScreenTypes.eMENU_SCREEN);
+                TransitionEvent(1);
             }
             else if (lButton == SelectorControl.ButtonSelectionType.SELECT)
             {

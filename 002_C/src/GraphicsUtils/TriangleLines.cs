@@ -67,11 +67,11 @@ namespace SolveLin.Graphics
             iVertexPositionTextureArray = iVertexTexturePositions.ToArray();
             if (iVertexPositionColorArray.Count() > 0)
             {
-                iVertexDeclaration = new VertexDeclaration(iGSO.Graphics.GraphicsDevice, TriangleLinesVertexPositionColor.iTriangleLinesVertexElements);
+                iVertexDeclaration = new VertexDeclaration(TriangleLinesVertexPositionColor.iTriangleLinesVertexElements);
             }
             if (iTexture!=null && iVertexPositionTextureArray.Count() > 0)
             {
-                iVertexTextureDeclaration = new VertexDeclaration(iGSO.Graphics.GraphicsDevice, TriangleLinesVertexPositionTexture.iTriangleLinesVertexElements);
+                iVertexTextureDeclaration = new VertexDeclaration(TriangleLinesVertexPositionTexture.iTriangleLinesVertexElements);
             }
 
             iVertexTexturePositions = null;
@@ -198,52 +198,38 @@ namespace SolveLin.Graphics
             if (iVertexPositionColorArray.Count() > 0)
             {
                 
-                iGSO.Graphics.GraphicsDevice.VertexDeclaration = iVertexDeclaration;
                 aEffect.CurrentTechnique = aEffect.Techniques["Color"];
                 aEffect.Parameters["xViewProjection"].SetValue(iGSO.GameCamera.View * iGSO.GameCamera.Projection);
                 triangles = iIndicesColorArray.Count() / 3;
 
                 //now render
-                aEffect.Begin();
-
                 foreach (EffectPass pass in aEffect.CurrentTechnique.Passes)
                 {
 
-                    pass.Begin();
+                    pass.Apply();
 
-                    iGSO.Graphics.GraphicsDevice.VertexDeclaration = iVertexDeclaration;
                     iGSO.Graphics.GraphicsDevice.DrawUserIndexedPrimitives<TriangleLinesVertexPositionColor>(
-                        PrimitiveType.TriangleList, iVertexPositionColorArray, 0, iVertexPositionColorArray.Count(), iIndicesColorArray, 0, triangles);
-
-                    pass.End();
+                        PrimitiveType.TriangleList, iVertexPositionColorArray, 0, iVertexPositionColorArray.Count(), iIndicesColorArray, 0, triangles, iVertexDeclaration);
                 }
-                aEffect.End();
             }
 
             if (iTexture != null && iVertexPositionTextureArray.Count() > 0)
             {
 
-                iGSO.Graphics.GraphicsDevice.VertexDeclaration = iVertexTextureDeclaration;
                 aEffect.CurrentTechnique = aEffect.Techniques["Texture"];
                 aEffect.Parameters["xTexture"].SetValue(iTexture);
                 aEffect.Parameters["xViewProjection"].SetValue(iGSO.GameCamera.View * iGSO.GameCamera.Projection);
                 triangles = iIndicesTextureArray.Count() / 3;
 
                 //now render
-                aEffect.Begin();
-
                 foreach (EffectPass pass in aEffect.CurrentTechnique.Passes)
                 {
 
-                    pass.Begin();
+                    pass.Apply();
 
-                    iGSO.Graphics.GraphicsDevice.VertexDeclaration = iVertexTextureDeclaration;
                     iGSO.Graphics.GraphicsDevice.DrawUserIndexedPrimitives<TriangleLinesVertexPositionTexture>(
-                        PrimitiveType.TriangleList, iVertexPositionTextureArray, 0, iVertexPositionTextureArray.Count(), iIndicesTextureArray, 0, triangles);
-
-                    pass.End();
+                        PrimitiveType.TriangleList, iVertexPositionTextureArray, 0, iVertexPositionTextureArray.Count(), iIndicesTextureArray, 0, triangles, iVertexTextureDeclaration);
                 }
-                aEffect.End();
             }
         }
 
@@ -290,9 +276,9 @@ namespace SolveLin.Graphics
 
             public static VertexElement[] iTriangleLinesVertexElements = new VertexElement[]
             {
-                new VertexElement(0, 0, VertexElementFormat.Vector3, VertexElementMethod.Default,VertexElementUsage.Position, 0),
-                new VertexElement(0, sizeof(float)*3, VertexElementFormat.Color, VertexElementMethod.Default,VertexElementUsage.Color, 0),
-                new VertexElement(0, sizeof(float)*3+4, VertexElementFormat.Vector3, VertexElementMethod.Default,VertexElementUsage.Normal, 0)
+                new VertexElement(0, VertexElementFormat.Vector3, VertexElementUsage.Position, 0),
+                new VertexElement(sizeof(float)*3, VertexElementFormat.Color, VertexElementUsage.Color, 0),
+                new VertexElement(sizeof(float)*3+4, VertexElementFormat.Vector3, VertexElementUsage.Normal, 0)
             };
             public static int iSizeInBytes = sizeof(float) * 3 + 4 + sizeof(float) * 3;
             public TriangleLinesVertexPositionColor(Vector3 aPosition, Color aColor, Vector3 aNormal)
@@ -312,9 +298,9 @@ namespace SolveLin.Graphics
 
             public static VertexElement[] iTriangleLinesVertexElements = new VertexElement[]
             {
-                new VertexElement(0, 0, VertexElementFormat.Vector3, VertexElementMethod.Default,VertexElementUsage.Position, 0),
-                new VertexElement(0, sizeof(float)*3, VertexElementFormat.Vector3, VertexElementMethod.Default,VertexElementUsage.Normal, 0),
-                new VertexElement(0, sizeof(float)*3+sizeof(float)*3, VertexElementFormat.Vector2, VertexElementMethod.Default, VertexElementUsage.TextureCoordinate, 0),
+                new VertexElement(0, VertexElementFormat.Vector3, VertexElementUsage.Position, 0),
+                new VertexElement(sizeof(float)*3, VertexElementFormat.Vector3, VertexElementUsage.Normal, 0),
+                new VertexElement(sizeof(float)*3+sizeof(float)*3, VertexElementFormat.Vector2, VertexElementUsage.TextureCoordinate, 0),
             };
             public static int iSizeInBytes = sizeof(float) * 3 + sizeof(float) * 3 + 8;
 

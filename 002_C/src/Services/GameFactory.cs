@@ -45,7 +45,7 @@ namespace SolveLin.Services
         protected virtual BasicEffect CreateBasicEffect()
         {
             GameServicesObjects lGSO = GameServicesObjects.GetInstance();
-            BasicEffect newEffect = new BasicEffect(lGSO.Graphics.GraphicsDevice, null);
+            BasicEffect newEffect = new BasicEffect(lGSO.Graphics.GraphicsDevice);
             Vector3 LightDirection = new Vector3(1, -1, 0);
             LightDirection.Normalize();
             newEffect.LightingEnabled =true; // set default light true

@@ -4,7 +4,6 @@ namespace RubbleTrouble.Levels
     using Microsoft.Xna.Framework.Audio;
     using Microsoft.Xna.Framework.Content;
     using Microsoft.Xna.Framework.Graphics;
-    using SolveLin.Input;
     using RubbleTrouble.Graphics;
     using SolveLin.ScreenContol;
     using RubbleTrouble.Screens;
@@ -23,8 +22,8 @@ namespace RubbleTrouble.Levels
         {
             string lLevelName = "Level 1";
             string lBackground = @"Backgrounds\cave1";
-            uint lLevelStyle = (uint)LevelStyleType.Cave;
-            uint lLevelObjective = (uint)LevelObjectiveType.BagsOnly;
+            uint lLevelStyle = (uint)LevelStyleType.CLEAR_THE_RUBBLE;
+            uint lLevelObjective = (uint)LevelObjectiveType.CLEAR_THE_SCREEN;
             uint lBaseScore = 200;
             uint lMaxPoints = 0;
             uint lTimeToComplete = 0;

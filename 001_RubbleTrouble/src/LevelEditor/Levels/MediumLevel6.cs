@@ -22,8 +22,8 @@ namespace RubbleTrouble.Levels
         {
             string lName = "Medium Level 6";
             string lBackgroundImage = "Backgrounds\\cave6";
-            int lStyle = (int)Level.LevelStyleType.CAVE;
-            int lObjective = (int)Level.LevelObjectiveType.EAT_TREASURE;
+            int lStyle = (int)Level.LevelStyleType.CLEAR_THE_RUBBLE;
+            int lObjective = (int)Level.LevelObjectiveType.CLEAR_JEWELS;
             uint lTargetScore = 100;
             uint lTimeLimit = 120;
             uint lScorePerTreasure = 50;

@@ -22,8 +22,8 @@ namespace RubbleTrouble.Levels
         {
             string lName = "Medium Level 7";
             string lBackgroundImage = "Backgrounds\\cave7";
-            int lStyle = (int)Level.LevelStyleType.CAVE;
-            int lObjective = (int)Level.LevelObjectiveType.EAT_TREASURE;
+            int lStyle = (int)Level.LevelStyleType.CLEAR_THE_RUBBLE;
+            int lObjective = (int)Level.LevelObjectiveType.CLEAR_JEWELS;
             uint lTargetScore = 120;
             uint lTimeLimit = 150;
             uint lScorePerTreasure = 90;

@@ -2,8 +2,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using SolveLin.Services;
 using RubbleTrouble.Graphics;
-using RubbleTrouble.Time;
-using RubbleTrouble.Helpers;
 using RubbleTrouble.Levels;
 using RubbleTrouble.Audio;
 using RubbleTrouble.Controls;
@@ -28,8 +26,8 @@ namespace RubbleTrouble.Levels
         {
             var lLevelData = new LevelType("Medium Level 3",               // Text name of level
                                             "Backgrounds\\cave2",
-                                             LevelStyleType.eCAVE,
-                                             LevelObjectiveType.eCLEAR_ALL_WORK_RIGHTWARDS,
+                                             LevelStyleType.CLEAR_THE_RUBBLE,
+                                             LevelObjectiveType.CLEAR_THE_SCREEN,
                                              100,      // Percentage clear target
                                              250,      // Time available
                                              230,      // Bonus time 

@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using SolveLin.Services;
 using SolveLin.ScreenContol;
-using SolveLin.Input;
 using RubbleTrouble.Menus;
 using RubbleTrouble.Screens;
 

@@ -1,4 +1,3 @@
-using SolveLin.Input;
 using Microsoft.Xna.Framework.Graphics;
 using RubbleTrouble.Graphics.Strings;
 using Microsoft.Xna.Framework;
@@ -16,7 +15,7 @@ namespace RubbleTrouble.Menus.MenuOptions
         public override void Selected()
         {
             ((GameScreen)Menu.Screen).CheckScoreTable = false;
-            Menu.Screen.TransitionEvent(TransitionEvents.BACK);
+            Menu.Screen.TransitionEvent(1);
             return;
         }
     }

@@ -19,7 +19,7 @@ namespace RubbleTrouble.Menus.MenuOptions
         {
             GameScreen lGameScreen = (GameScreen)Menu.Screen;
             lGameScreen.CheckScoreTable = true;
-            Menu.Screen.TransitionEvent((int)GameScreen.GameScreenTransitionEvents.ReturnToMainMenu);
+            Menu.Screen.TransitionEvent(1);
         }
 
     }

@@ -46,7 +46,7 @@ namespace RubbleTrouble.Screens
         {
             iGSO.Graphics.GraphicsDevice.Clear(Color.Black);
             SpriteBatch batch = GameServicesObjects.GetInstance().SpriteBatch;
-            batch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.BackToFront, SaveStateMode.None);
+            batch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied);
             batch.Draw(iBorderImage, iBorderFrame, null,
                               Color.White, 0.0f, Vector2.Zero, SpriteEffects.None,
                               1.0f);
@@ -227,12 +227,10 @@ namespace RubbleTrouble.Screens
             renderTarget = new RenderTarget2D(
                     iGSO.Graphics.GraphicsDevice,
                     totalWidth,
-                    totalHeight,
-                    1,
-                    iGSO.Graphics.GraphicsDevice.DisplayMode.Format);
+                    totalHeight);
 
             // Set the current RenderTarget to be our new texture!! W00T!
-            iGSO.Graphics.GraphicsDevice.SetRenderTarget(0, renderTarget);
+            iGSO.Graphics.GraphicsDevice.SetRenderTarget(renderTarget);
 
             // Clear it with black.
             iGSO.Graphics.GraphicsDevice.Clear(ClearOptions.Target |
@@ -240,7 +238,7 @@ namespace RubbleTrouble.Screens
                                 Color.Black, 1.0f, 0);
 
             SpriteBatch r_SpriteBatch = iGSO.SpriteBatch;
-            r_SpriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.BackToFront, SaveStateMode.None);
+            r_SpriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied);
             r_SpriteBatch.Draw(iBorderImage, iBorderFrame, null,
                               Color.White, 0.0f, Vector2.Zero, SpriteEffects.None,
                               1.0f);
@@ -250,13 +248,11 @@ namespace RubbleTrouble.Screens
                               0.35f);
             r_SpriteBatch.End();
 
-            iGSO.Graphics.GraphicsDevice.SetRenderTarget(0, null);
+            iGSO.Graphics.GraphicsDevice.SetRenderTarget(null);
 
-            Texture2D temp = renderTarget.GetTexture();
+            Texture2D temp = renderTarget;
 
-            Texture2D target = new Texture2D(iGSO.Graphics.GraphicsDevice, temp.Width, temp.Height, 1,
-                                                TextureUsage.None,
-                                                iGSO.Graphics.GraphicsDevice.DisplayMode.Format);
+            Texture2D target = new Texture2D(iGSO.Graphics.GraphicsDevice, temp.Width, temp.Height);
 
             Color[] data = new Color[temp.Width * temp.Height];
             temp.GetData<Color>(data);

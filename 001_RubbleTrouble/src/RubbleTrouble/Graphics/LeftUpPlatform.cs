@@ -1,7 +1,6 @@
 using RubbleTrouble.Levels;
 using Microsoft.Xna.Framework;
 using System.Collections.Generic;
-using SolveLin.Input;
 
 namespace RubbleTrouble.Graphics
 {

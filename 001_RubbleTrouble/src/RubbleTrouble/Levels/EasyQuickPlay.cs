@@ -14,8 +14,8 @@ namespace RubbleTrouble.Levels
         {
             string lLevelName = "Level 1";
             string lBackground = "Backgrounds\\cave3";
-            int lStyle = (int)LevelStyleType.INTERMEDIATE;
-            int lObjective = (int)LevelObjectiveType.REMOVE_ALL;
+            int lStyle = (int)LevelStyleType.CLEAR_THE_RUBBLE;
+            int lObjective = (int)LevelObjectiveType.CLEAR_THE_SCREEN;
             uint lMaxSeconds = 130;
             uint lPointsValue = 500;
             uint lBonusPointsValue = 430;

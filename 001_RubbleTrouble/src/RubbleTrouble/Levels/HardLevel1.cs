@@ -14,8 +14,8 @@ namespace RubbleTrouble.Levels
         {
             string lLevelName = "Hard Level 1";
             string lBackground = "Backgrounds\\cave8";
-            int lStyle = (int)LevelStyleType.INTERMEDIATE;
-            int lObjective = (int)LevelObjectiveType.REMOVE_ALL;
+            int lStyle = (int)LevelStyleType.CLEAR_THE_RUBBLE;
+            int lObjective = (int)LevelObjectiveType.CLEAR_THE_SCREEN;
             uint lMaxSeconds = 150;
             uint lPointsValue = 170;
             uint lBonusPointsValue = 160;

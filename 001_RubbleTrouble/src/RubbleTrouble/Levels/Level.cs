@@ -511,14 +511,13 @@ namespace RubbleTrouble.Levels
             aWidth = (aWidth == null) ? pback.BackBufferWidth : aWidth;
             aHeight = (aHeight == null) ? pback.BackBufferHeight : aHeight;
 
-            RenderTarget2D renderTarget = new RenderTarget2D(iGSO.Graphics.GraphicsDevice, aWidth.Value, aHeight.Value, 1,
-                                                             iGSO.Graphics.GraphicsDevice.DisplayMode.Format);
-            iGSO.Graphics.GraphicsDevice.SetRenderTarget(0, renderTarget);
+            RenderTarget2D renderTarget = new RenderTarget2D(iGSO.Graphics.GraphicsDevice, aWidth.Value, aHeight.Value);
+            iGSO.Graphics.GraphicsDevice.SetRenderTarget(renderTarget);
 
             iGSO.Graphics.GraphicsDevice.Clear(ClearOptions.Target | ClearOptions.DepthBuffer, Color.Black, 1.0f, 0);
 
             SpriteBatch spriteBatch = iGSO.SpriteBatch;
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.BackToFront, SaveStateMode.None);
+            spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied);
 
             spriteBatch.Draw(iBorderTexture, iFullScreenFrame, null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, iBorderLayer);
             spriteBatch.Draw(iBackgroundTexture, iWindowFrame, null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, iBackgroundLayer);
@@ -533,13 +532,12 @@ namespace RubbleTrouble.Levels
 
             iGSO.SpriteBatch.End();
 
-            iGSO.Graphics.GraphicsDevice.SetRenderTarget(0, null);
+            iGSO.Graphics.GraphicsDevice.SetRenderTarget(null);
 
-            Texture2D renderTexture = renderTarget.GetTexture() as Texture2D;
+            Texture2D renderTexture = renderTarget;
 
             Texture2D returnTexture = new Texture2D(iGSO.Graphics.GraphicsDevice, renderTexture.Width,
-                                                    renderTexture.Height, 1, TextureUsage.None,
-                                                    iGSO.Graphics.GraphicsDevice.DisplayMode.Format);
+                                                    renderTexture.Height);
             Color[] textureData = new Color[renderTexture.Width * renderTexture.Height];
 
             renderTexture.GetData<Color>(textureData);
@@ -650,7 +648,7 @@ namespace RubbleTrouble.Levels
                 if (obj is Rock || obj is Jewel)
                     rocksCleared = false;
                 if (!iRemovingObject)
-                    iRemovingObject = obj.GetState() is GridObjectStates.RemovingState;
+                    iRemovingObject = obj.GetState() is Graphics.GridObjectStates.RemovingState;
             }
             if (iLevelData.iLevelType != LevelStyleType.DEMO)
             {
@@ -705,8 +703,7 @@ namespace RubbleTrouble.Levels
             if (iLevelData.iLevelType != LevelStyleType.DEMO)
             {
                 SpriteBatch spriteBatch = iGSO.SpriteBatch;
-                spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.BackToFront,
-                                  SaveStateMode.None);
+                spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied);
                 spriteBatch.Draw(iStaticTexture, iFullScreenFrame, null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, iBackgroundLayer);
 
                 iPlayer1Data.Draw(aGameTime);
@@ -855,19 +852,19 @@ namespace RubbleTrouble.Levels
             if (!aBonusItem && !aBonusBomb && !aMysteryBonus && (iBonusObjects.Count > 0))
             {
                 // Deal with spawning from top first.
-                GridObject obj = iBonusObjects[0];
+                GridObject bonusObj = iBonusObjects[0];
                 Vector2 fromTop = new Vector2((GetMaxGridX() / 2), 0);
                 GridObject testObj = GetCell((uint)fromTop.X, (uint)fromTop.Y).GridObject;
 
                 if (testObj == null)
                 {
-                    iBonusObjects.Remove(obj);
+                    iBonusObjects.Remove(bonusObj);
                     Vector2 position = new Vector2((int)CalculateScreenCoordX((uint)fromTop.X),
                                                    (int)CalculateScreenCoordY((uint)fromTop.Y));
-                    obj.Position = position;
-                    obj.AddGridCell(iLevelCells[(int)fromTop.X, (int)fromTop.Y]);
-                    AddToLevelCells((uint)fromTop.X, (uint)fromTop.Y, obj);
-                    AddToDrawList(obj);
+                    bonusObj.Position = position;
+                    bonusObj.AddGridCell(iLevelCells[(int)fromTop.X, (int)fromTop.Y]);
+                    AddToLevelCells((uint)fromTop.X, (uint)fromTop.Y, bonusObj);
+                    AddToDrawList(bonusObj);
                     retVal = true;
                 }
             }

@@ -2,7 +2,6 @@ namespace RubbleTrouble.Menus
 {
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Graphics;
-    using SolveLin.Input;
     using RubbleTrouble.Screens;
     using RubbleTrouble.Levels;
     using RubbleTrouble.Audio;
@@ -25,7 +24,7 @@ namespace RubbleTrouble.Menus
         {
             TitleScreen lTitleScreen = (TitleScreen)Menu.Screen;
             lTitleScreen.Continue = true;
-            Menu.Screen.TransitionEvent((int)TitleScreen.TitleScreenTransitionEvents.LoadSavedGame);
+            Menu.Screen.TransitionEvent(6);
         }
 
     }

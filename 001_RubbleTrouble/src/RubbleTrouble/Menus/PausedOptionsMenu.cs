@@ -1,6 +1,5 @@
 namespace RubbleTrouble.Menus
 {
-    using SolveLin.Input;
     using SolveLin.ScreenContol;
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Audio;

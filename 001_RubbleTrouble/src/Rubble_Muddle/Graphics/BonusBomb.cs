@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework.Graphics;
 using SolveLin.Services;
-using SolveLin.Renderer;
 using SolveLin.Time;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
-using RubbleTrouble.Sound;
 using RubbleTrouble.Audio;
 using RubbleTrouble.Levels;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Microsoft.Xna.Framework.Graphics;
-using SolveLin.Renderer;
 using SolveLin.Time;
 using Microsoft.Xna.Framework;
 using RubbleTrouble.Levels;

@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework.Graphics;
 using SolveLin.Services;
-using SolveLin.Renderer;
 using SolveLin.Time;
 using Microsoft.Xna.Framework;
 using RubbleTrouble.Graphics;

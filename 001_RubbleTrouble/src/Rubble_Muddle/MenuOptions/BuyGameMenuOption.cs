@@ -1,16 +1,14 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using SolveLin.Renderer;
 using SolveLin.Services;
 using RubbleTrouble.Screens;
-using SolveLin.Screens;
 using Microsoft.Xna.Framework.GamerServices;
 
 namespace RubbleTrouble.Menus.MenuOptions
 {
     internal class BuyGameMenuOption : MenuOption
     {
-        public BuyGameMenuOption(SpriteFont aFont, float aDrawLevel, Microsoft.Xna.Framework.Graphics.Color aHighlightColor, Microsoft.Xna.Framework.Graphics.Color aUnHighlightColor, Menu aMenu)
+        public BuyGameMenuOption(SpriteFont aFont, float aDrawLevel, Microsoft.Xna.Framework.Color aHighlightColor, Microsoft.Xna.Framework.Color aUnHighlightColor, Menu aMenu)
             : base(aFont, "Buy Full Game", null, aDrawLevel, aHighlightColor, aUnHighlightColor, aMenu)
         {
         }
@@ -28,7 +26,7 @@ namespace RubbleTrouble.Menus.MenuOptions
             {
                 ((TitleScreen)((Menu)this.Menu).Screen).DisplayCantBuy();
             }
-            ((Menu)this.Menu).Screen.TransitionEvent(Screen.ScreenEventType.eStart);
+            ((Menu)this.Menu).Screen.TransitionEvent(1);
         }
     }
 }

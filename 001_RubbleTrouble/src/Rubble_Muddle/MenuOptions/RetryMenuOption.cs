@@ -1,15 +1,12 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using SolveLin.Renderer;
-using SolveLin.Input;
-using SolveLin.Screens;
 using RubbleTrouble.Screens;
 
 namespace RubbleTrouble.Menus.MenuOptions
 {
     internal class RetryMenuOption : MenuOption
     {
-        public RetryMenuOption(SpriteFont aFont, float aDrawLevel, Microsoft.Xna.Framework.Graphics.Color aHighlightColor, Microsoft.Xna.Framework.Graphics.Color aUnHighlightColor, Menu aMenu)
+        public RetryMenuOption(SpriteFont aFont, float aDrawLevel, Microsoft.Xna.Framework.Color aHighlightColor, Microsoft.Xna.Framework.Color aUnHighlightColor, Menu aMenu)
             : base(aFont, "Retry Current Level", null, aDrawLevel, aHighlightColor, aUnHighlightColor, aMenu)
         {
         }

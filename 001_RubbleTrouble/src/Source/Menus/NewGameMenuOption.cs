@@ -1,5 +1,3 @@
-using SolveLin.Input;
-using SolveLin.Screens;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 

@@ -12,8 +12,8 @@ namespace RubbleTrouble.Levels
         {
             #region new lines
             string lName = "Demo";
-            LevelStyleType lStyleType = LevelStyleType.STYLE2;
-            LevelObjectiveType lObjectiveType = LevelObjectiveType.GEMSMOVED;
+            LevelStyleType lStyleType = LevelStyleType.DEMO;
+            LevelObjectiveType lObjectiveType = LevelObjectiveType.CLEAR_JEWELS;
             uint lObjectiveTarget = 20;
             uint lTimeLimit = 50;
             uint lPointsRequired = 0;
@@ -44,7 +44,7 @@ namespace RubbleTrouble.Levels
             lConstructionGridChars[17] = ".......................";
             return new LevelType(lName, null, lStyleType, lObjectiveType, lObjectiveTarget,
             lTimeLimit, lPointsRequired, lNumberOfTurns, lGridChars, lHints, lc1Alternatives,
-            lc2Alternatives, lc3Alternatives, lConstructionGridChars);
+            lc2Alternatives, lConstructionGridChars);
             #endregion
         }
     }

@@ -218,7 +218,7 @@ namespace RubbleTrouble.Screens
             switch (iScreenState)
             {
                 // Main game screen
-                case ScreenStates.ACTIVE:
+                case ScreenStates.eNormalUpdate:
 
                     if (iLevel != null)
                     {
@@ -230,7 +230,7 @@ namespace RubbleTrouble.Screens
                             SpriteBatch lBatch = iGSO.SpriteBatch;
 
                             // Draw the paused screen
-                            lBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.BackToFront, SaveStateMode.None);
+                            lBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied);
 
                             // Draw the paused image (again at a lower priority)
                             lBatch.Draw(iPausedImage, iPausedFrame, null, Color.White, 0, Vector2.Zero, SpriteEffects.None, 0.99f);
@@ -250,12 +250,12 @@ namespace RubbleTrouble.Screens
                     break;
 
                 // Transition in
-                case ScreenStates.TRANSITION_IN:
+                case ScreenStates.eTransitionIn:
 
                     if (iTransitionInTexture != null)
                     {
                         SpriteBatch lBatch = SolveLin.Services.GameServicesObjects.GetInstance().SpriteBatch;
-                        lBatch.Begin(SpriteBlendMode.AlphaBlend);
+                        lBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
                         // Clear the screen
                         iGSO.Graphics.GraphicsDevice.Clear(Color.Black);
@@ -351,7 +351,7 @@ namespace RubbleTrouble.Screens
 
             // Initalise first screen state
             iLevelComplete = false;
-            iScreenState = ScreenStates.ACTIVE;
+            iScreenState = ScreenStates.eNormalUpdate;
 
             // Make sure the game over music stopped
             AudioPlayer.GetInstance().StopGameOverTune();
@@ -558,7 +558,7 @@ namespace RubbleTrouble.Screens
 
                             // Indicate that a transition will happen in the next screen
                             // state update
-                            iScreenState = ScreenStates.TRANSITION_IN;
+                            iScreenState = ScreenStates.eTransitionIn;
 
                             // Need to set the level to null, so that the next update
                             // of the state, creates a new level
@@ -584,10 +584,10 @@ namespace RubbleTrouble.Screens
             {
                 // Grab the high method and see if the score exists in the
                 // high scores list
-                HighScoresScreen lScreen = (HighScoresScreen)EventTransitionMap.GetInstance().GetScreenView((Int32)ScreenStates.HIGH_SCORES);
+                HighScoresScreen lScreen = (HighScoresScreen)EventTransitionMap.GetInstance().GetScreenView(3);
                 if (lScreen.NewScore((Int32)iPlayer1Data.Score))
                 {
-                    TransitionEvent((Int32)ScreenStates.HIGH_SCORES);
+                    TransitionEvent(3);
                 }
 
                 // Reset the player data
@@ -614,7 +614,7 @@ namespace RubbleTrouble.Screens
                 iLevel = CreateNewLevel();
 
                 // Take a picture of the level for transition
-                iScreenState = ScreenStates.TRANSITION_IN;
+                iScreenState = ScreenStates.eTransitionIn;
 
                 // Initialise the scroll in parameters
                 iScrollInWidth = 1;
@@ -908,27 +908,24 @@ namespace RubbleTrouble.Screens
             RenderTarget2D renderTarget = new RenderTarget2D(
                 iGSO.Graphics.GraphicsDevice,
                 lTargetWidth,
-                lTargetHeight,
-                1,
-                iGSO.Graphics.GraphicsDevice.DisplayMode.Format);
+                lTargetHeight);
 
             // Configure the graphics device to draw to the new render target,
             // then clear it to black.
-            iGSO.Graphics.GraphicsDevice.SetRenderTarget(0, renderTarget);
+            iGSO.Graphics.GraphicsDevice.SetRenderTarget(renderTarget);
             iGSO.Graphics.GraphicsDevice.Clear(ClearOptions.Target | ClearOptions.DepthBuffer, Color.Black, 1, 0);
 
             // Now draw the level onto this
             Draw(aGameTime);
 
             // Configure the graphics device to draw to the real back buffer again.
-            iGSO.Graphics.GraphicsDevice.SetRenderTarget(0, null);
+            iGSO.Graphics.GraphicsDevice.SetRenderTarget(null);
 
             // Grab the render target.
-            Texture2D lRenderedScreen = renderTarget.GetTexture();
+            Texture2D lRenderedScreen = renderTarget;
 
             // Create the paused texture
-            Texture2D lRetVal = new Texture2D(iGSO.Graphics.GraphicsDevice, lRenderedScreen.Width, lRenderedScreen.Height,
-                1, TextureUsage.None, iGSO.Graphics.GraphicsDevice.DisplayMode.Format);
+            Texture2D lRetVal = new Texture2D(iGSO.Graphics.GraphicsDevice, lRenderedScreen.Width, lRenderedScreen.Height);
 
             // Get the pixels in the rendered screen
             Color[] lPixels = new Color[lRenderedScreen.Width * lRenderedScreen.Height];

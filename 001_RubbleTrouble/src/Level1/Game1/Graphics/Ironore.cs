@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SolveLin.Input;
 using Microsoft.Xna.Framework;
 using SolveLin.Graphics;
 using SolveLin.Services;

@@ -1,6 +1,5 @@
 using System;
 using Microsoft.Xna.Framework;
-using SolveLin.Input;
 using SolveLin.Graphics;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework.Graphics;

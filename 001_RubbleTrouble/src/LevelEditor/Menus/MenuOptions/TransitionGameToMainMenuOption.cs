@@ -13,7 +13,7 @@ namespace RubbleTrouble.Menus.MenuOptions
         }
         public override void Selected()
         {
-            this.Menu.Screen.TransitionEvent(Screen.ScreenTransitionEvent.SCREEN_TRANSITION_MAIN_MENU);
+            this.Menu.Screen.TransitionEvent(1);
         }
     }
 }

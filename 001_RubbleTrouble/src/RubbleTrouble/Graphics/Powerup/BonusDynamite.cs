@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework;
 using System.Collections.Generic;
-using SolveLin.Input;
 using RubbleTrouble.Levels;
 using RubbleTrouble.Audio;
 

@@ -1,8 +1,5 @@
-using SolveLin.Input;
-using SolveLin.Screens;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using SolveLin.Utilities;
 using RubbleTrouble.Graphics;
 using RubbleTrouble.Graphics.Strings;
 

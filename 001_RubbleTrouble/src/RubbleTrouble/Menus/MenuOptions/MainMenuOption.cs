@@ -2,7 +2,6 @@ namespace RubbleTrouble.Menus.MenuOptions
 {
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Graphics;
-    using SolveLin.Input;
     using RubbleTrouble.Screens;
     using RubbleTrouble.Levels;
     using RubbleTrouble.Audio;

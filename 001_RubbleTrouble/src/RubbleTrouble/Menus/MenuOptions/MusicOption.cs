@@ -1,9 +1,6 @@
-using SolveLin.Input;
-using SolveLin.Screens;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using System.Collections.Generic;
-using SolveLin.Utilities;
 using RubbleTrouble.Graphics;
 using RubbleTrouble.Graphics.Strings;
 using RubbleTrouble.Audio;

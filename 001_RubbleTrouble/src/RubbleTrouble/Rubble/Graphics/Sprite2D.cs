@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using SolveLin.Services;
 using SolveLin.Time;
-using SolveLin.Source.Animation;
 
 
 namespace RubbleTrouble.Graphics

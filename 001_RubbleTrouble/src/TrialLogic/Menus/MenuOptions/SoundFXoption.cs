@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using RubbleTrouble.Graphics.Strings;
 using RubbleTrouble.Audio;

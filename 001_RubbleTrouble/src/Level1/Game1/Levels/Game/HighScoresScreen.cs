@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using SolveLin.Graphics;
-using SolveLin.Input;
 using SolveLin.ScreenContol;
 using SolveLin.Time;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using RubbleTrouble.Controls;
-using RubbleTradeShow;
 using RubbleTrouble.Audio;
 using RubbleTrouble.Graphics.Strings;
 using SolveLin.Services;
@@ -151,7 +149,7 @@ namespace RubbleTrouble.Screens
             SpriteBatch spriteBatch = GameServicesObjects.GetInstance().SpriteBatch;
 
             // Begin the total sprite implementation following order guidelines.
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.BackToFront, SaveStateMode.None);
+            spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied);
 
             // The box around the score entry display.
             spriteBatch.Draw(iBorderImage, iBorderFrame, null, Color.White, 0f, Vector2.Zero,

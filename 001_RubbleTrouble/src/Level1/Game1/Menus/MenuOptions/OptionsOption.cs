@@ -2,7 +2,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using RubbleTrouble.Levels;
-using RubbleTrouble.Settings;
 using RubbleTrouble.Controls;
 
 namespace RubbleTrouble.Menus.MenuOptions

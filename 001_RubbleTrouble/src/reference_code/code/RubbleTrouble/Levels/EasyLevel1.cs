@@ -14,8 +14,8 @@ namespace RubbleTrouble.Levels
         {
             string tName = "Easy Level 1";
             string tImage = @"Backgrounds\cave1";
-            uint tType = (uint)LevelStyleType.NORMAL;
-            uint tObjective = (uint)LevelObjectiveType.NORMAL;
+            uint tType = (uint)LevelStyleType.CLEAR_THE_RUBBLE;
+            uint tObjective = (uint)LevelObjectiveType.CLEAR_THE_SCREEN;
             uint tStartingDiamonds = 60;
             uint tStartingMoney = 50;
             uint tRequiredDiamonds = 35;

@@ -36,7 +36,7 @@ namespace RubbleTrouble.Screens
             iGSO.Graphics.GraphicsDevice.Clear(Color.Black);
             SpriteBatch tGb = SolveLin.Services.GameServicesObjects.GetInstance().SpriteBatch;
 
-            tGb.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.BackToFront, SaveStateMode.None);
+            tGb.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied);
             tGb.Draw(iBorderImage, iBorderFrame, null, Color.White, 0f,
                 Vector2.Zero, SpriteEffects.None, 1f);
 

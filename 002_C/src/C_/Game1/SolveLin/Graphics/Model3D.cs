@@ -112,7 +112,7 @@ namespace SolveLin.Graphics
             iCollisionSpheresList = new BoundingSpheresList();
             iGso = GameServicesObjects.GetInstance();
 
-            iEffect = (BasicEffect)iGso.BasicEffect.Clone(iGso.Graphics.GraphicsDevice);
+            iEffect = (BasicEffect)iGso.BasicEffect.Clone();
         }
 
         public override void Initialize()
@@ -172,7 +172,7 @@ namespace SolveLin.Graphics
                 iVerticesPositionColor[i].Position = v;
                 i++;
             }
-            iVertexDeclaration = new VertexDeclaration(iGso.Graphics.GraphicsDevice, VertexPositionColor.VertexElements);
+            iVertexDeclaration = VertexPositionColor.VertexDeclaration;
         }
 
         public void ScaleModel(float aScale)
@@ -203,15 +203,14 @@ namespace SolveLin.Graphics
         public override void Draw(GameTime gameTime)
         {
             Matrix worldMatrix = this.GetWorldMatrix();
-            iGso.Graphics.GraphicsDevice.RenderState.FillMode = FillMode.Solid;
+            iGso.Graphics.GraphicsDevice.RasterizerState = new RasterizerState { CullMode = iGso.Graphics.GraphicsDevice.RasterizerState.CullMode, FillMode = FillMode.Solid };
 
             foreach (ModelMesh mesh in iModel.Meshes)
             {
                 if (
-                    Transforms.TransformBoundingSphere(
+                    iGso.GameCamera.BoundingFrustrum.Intersects(Transforms.TransformBoundingSphere(
                         mesh.BoundingSphere, 
-                        iModelBonesArray[mesh.ParentBone.Index] * worldMatrix).Intersects(
-                iGso.GameCamera.BoundingFrustrum))
+                        iModelBonesArray[mesh.ParentBone.Index] * worldMatrix)))
                        {
 
                     foreach (BasicEffect e in mesh.Effects)

@@ -79,8 +79,7 @@ namespace SolveLin.Graphics
 
                 if (outNode != null  && indices.Count() > 0)
                 {
-                    iGso.Graphics.GraphicsDevice.RenderState.CullMode = CullMode.None;
-                    iGso.Graphics.GraphicsDevice.RenderState.FillMode = FillMode.WireFrame;
+                    iGso.Graphics.GraphicsDevice.RasterizerState = new RasterizerState { CullMode = CullMode.None, FillMode = FillMode.WireFrame };
                     iGso.BasicEffect.VertexColorEnabled = false;
 
                     iGso.BasicEffect.View = iGso.GameCamera.View;
@@ -92,21 +91,15 @@ namespace SolveLin.Graphics
                         if (!drawnIndices.Contains(colliderID))
                         {
                             drawnIndices.Add(colliderID);
-                            iGso.BasicEffect.Begin();
-
                             foreach (EffectPass effectPass in iGso.BasicEffect.CurrentTechnique.Passes)
                             {
-                                effectPass.Begin();
-                                iGso.Graphics.GraphicsDevice.VertexDeclaration = iModel.iVertexDeclaration;
+                                effectPass.Apply();
 
                                 iGso.Graphics.GraphicsDevice.DrawUserIndexedPrimitives<VertexPositionColor>
                                     (PrimitiveType.TriangleList,
                                      iModel.iVerticesPositionColor, 0, iModel.iVerticesPositionColor.Length,
-                                     iModel.iIndicesArray, colliderID, 1);
-
-                                effectPass.End();
+                                     iModel.iIndicesArray, colliderID, 1, iModel.iVertexDeclaration);
                             }
-                            iGso.BasicEffect.End();
                         }
                     }
 

@@ -40,7 +40,7 @@ namespace SolveLin.Time
 
         public void IncrementTime(GameTime aTime)
         {
-            iTotalRealTime += aTime.ElapsedRealTime;
+            iTotalRealTime += aTime.ElapsedGameTime;
             iTotalElapsedTime += aTime.ElapsedGameTime;
         }
     }

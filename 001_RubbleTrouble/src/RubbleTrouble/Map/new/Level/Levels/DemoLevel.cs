@@ -4,7 +4,6 @@ namespace RubbleTrouble.Levels
     using Microsoft.Xna.Framework.Audio;
     using Microsoft.Xna.Framework.Content;
     using Microsoft.Xna.Framework.Graphics;
-    using SolveLin.Input;
     using RubbleTrouble.Graphics;
     using SolveLin.ScreenContol;
     using RubbleTrouble.Screens;
@@ -20,8 +19,8 @@ namespace RubbleTrouble.Levels
         protected override LevelType DefineLevelData()
         {
             string lLevelName = "Demo";
-            uint lLevelStyle = (uint)LevelStyleType.Space;
-            uint lLevelObjective = (uint)LevelObjectiveType.BagsOnly;
+            uint lLevelStyle = (uint)LevelStyleType.DEMO;
+            uint lLevelObjective = (uint)LevelObjectiveType.CLEAR_THE_SCREEN;
             uint lBaseScore = 10;
             uint lMaxPoints = 100;
             uint lTimeToComplete = 0;

@@ -1,6 +1,5 @@
 namespace RubbleTrouble.Levels
 {
-    using contDamageReason = RubbleTrouble.Graphics.DynamiteControl.DamageReason;
 
     
     using Microsoft.Xna.Framework.Graphics;
@@ -19,8 +18,8 @@ namespace RubbleTrouble.Levels
         {
             string lLevelName = "Easy Level 4";
             string lBackground = @"Backgrounds\cave8";
-            uint lLevelStyle = (uint)LevelStyleType.Cave;
-            uint lLevelObjective = (uint)LevelObjectiveType.BagsOnly;
+            uint lLevelStyle = (uint)LevelStyleType.CLEAR_THE_RUBBLE;
+            uint lLevelObjective = (uint)LevelObjectiveType.CLEAR_THE_SCREEN;
             uint lBaseScore = 110;
             uint lMaxPoints = 250;
             uint lTimeToComplete = 220;

@@ -1,6 +1,5 @@
 namespace RubbleTrouble.Levels
 {
-    using contDamageReason = RubbleTrouble.Graphics.DynamiteControl.DamageReason;
     using System;
     using System.Linq;
     using Microsoft.Xna.Framework;
@@ -8,7 +7,6 @@ namespace RubbleTrouble.Levels
     using SolveLin.Services;
     using SolveLin.Graphics;
     using RubbleTrouble.Graphics;
-    using SolveLin.Input;
     using RubbleTrouble.Audio;
     using RubbleTrouble.Controls;
     using System.IO;

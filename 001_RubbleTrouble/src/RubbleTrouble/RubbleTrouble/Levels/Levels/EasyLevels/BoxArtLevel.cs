@@ -15,8 +15,8 @@ namespace RubbleTrouble.Levels
         {
             String lName = "Easy Level 1";
             String lBackgroundTexture = "Backgrounds\\cave7";
-            LevelStyleType lStyle = LevelStyleType.eCave;
-            LevelObjectiveType lObjective = LevelObjectiveType.eNormal;
+            LevelStyleType lStyle = LevelStyleType.CLEAR_THE_RUBBLE;
+            LevelObjectiveType lObjective = LevelObjectiveType.CLEAR_THE_SCREEN;
             UInt32 lGoldNuggetRequired = 51;
             UInt32 lTimeForGoldNuggetBonus = 50;
             UInt32 lTimeForSilverNuggetBonus = 35;

@@ -15,8 +15,8 @@ namespace RubbleTrouble.Levels
         {
             String lName = "Medium Level 4";
             String lBackgroundTexture = "Backgrounds\\cave3";
-            LevelStyleType lStyle = LevelStyleType.eCave;
-            LevelObjectiveType lObjective = LevelObjectiveType.eNormal;
+            LevelStyleType lStyle = LevelStyleType.CLEAR_THE_RUBBLE;
+            LevelObjectiveType lObjective = LevelObjectiveType.CLEAR_THE_SCREEN;
             UInt32 lGoldNuggetRequired = 140;
             UInt32 lTimeForGoldNuggetBonus = 150;
             UInt32 lTimeForSilverNuggetBonus = 130;
