@@ -10,7 +10,7 @@ namespace RubbleTrouble.Tests
         [Fact]
         public void SquareNumbersMapToTheirRectanglesOnTheSheet()
         {
-            TextureLibrary lLibrary = TextureLibrary.GetInstance();
+            TextureLibrary lLibrary = new TextureLibrary();
             lLibrary.DefineSpriteSheet("TestSheet", 10, 10, 32, 1);
             lLibrary.DefineSpriteSheet("TestExplosionSheet", 5, 3, 300, 2);
 
@@ -24,7 +24,7 @@ namespace RubbleTrouble.Tests
         [Fact]
         public void NamedSquaresAreFoundAndUnknownNamesAreNot()
         {
-            TextureLibrary lLibrary = TextureLibrary.GetInstance();
+            TextureLibrary lLibrary = new TextureLibrary();
             lLibrary.DefineSpriteSheet("TestSheet", 10, 10, 32, 1);
             lLibrary.MapNameToSquareNumber(6, "test-diamond");
 

@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using SolveLin.ScreenContol;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace RubbleTrouble.Tests
+{
+    /// <summary>
+    /// Runs the one real Game1 of the test process on a thread of its own (MonoGame's UI thread),
+    /// frame by frame: tests hand it the work to do there and wait for the result.
+    /// </summary>
+    public static class GameHost
+    {
+        private static readonly BlockingCollection<Action> sWork = new BlockingCollection<Action>();
+        private static readonly Game1 sGame;
+
+        static GameHost()
+        {
+            File.Delete("error.log");
+            // the thread must not touch this class's statics while this constructor runs
+            BlockingCollection<Action> lWorkQueue = sWork;
+            Thread lThread = new Thread(() => { foreach (Action lWork in lWorkQueue.GetConsumingEnumerable()) lWork(); });
+            lThread.IsBackground = true;
+            lThread.Start();
+            sGame = Invoke(() => new Game1());
+        }
+
+        public static Game1 Game
+        {
+            get { return sGame; }
+        }
+
+        public static T Invoke<T>(Func<T> aWork)
+        {
+            T lResult = default(T);
+            Exception lError = null;
+            using (ManualResetEventSlim lDone = new ManualResetEventSlim())
+            {
+                sWork.Add(() =>
+                {
+                    try { lResult = aWork(); }
+                    catch (Exception aError) { lError = aError; }
+                    lDone.Set();
+                });
+                lDone.Wait();
+            }
+            if (lError != null)
+            {
+                throw new InvalidOperationException("on the game thread", lError);
+            }
+            return lResult;
+        }
+
+        public static void Invoke(Action aWork)
+        {
+            Invoke(() => { aWork(); return 0; });
+        }
+
+        public static void RunFrames(int aFrames)
+        {
+            Invoke(() => { for (int i = 0; i < aFrames; i++) sGame.RunOneFrame(); });
+        }
+
+        /// <summary>
+        /// Runs frames until the condition holds (checked on the game thread); false if it never did
+        /// </summary>
+        public static bool RunUntil(Func<bool> aCondition, int aMaxFrames)
+        {
+            return Invoke(() =>
+            {
+                for (int i = 0; i < aMaxFrames && !aCondition(); i++) sGame.RunOneFrame();
+                return aCondition();
+            });
+        }
+
+        public static ScreenView CurrentScreen
+        {
+            get { return Field<ScreenView>(sGame, "iCurrentScreen"); }
+        }
+
+        /// <summary>
+        /// Shows the screen of that event id, as the game's menus do, once it is updating normally
+        /// </summary>
+        public static T ShowScreen<T>(int aEvent) where T : ScreenView
+        {
+            RunFrames(1);
+            Invoke(() => CurrentScreen.TransitionEvent(aEvent));
+            Assert.True(RunUntil(() => CurrentScreen is T && Field<object>(CurrentScreen, "iScreenState").ToString() == "eNormalUpdate", 600));
+            return (T)CurrentScreen;
+        }
+
+        public static string ErrorLog
+        {
+            get { return File.Exists("error.log") ? File.ReadAllText("error.log") : ""; }
+        }
+
+        public static T Field<T>(object aObject, string aName)
+        {
+            for (Type lType = aObject.GetType(); lType != null; lType = lType.BaseType)
+            {
+                FieldInfo lField = lType.GetField(aName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (lField != null)
+                {
+                    return (T)lField.GetValue(aObject);
+                }
+            }
+            throw new MissingFieldException(aObject.GetType().Name, aName);
+        }
+    }
+}
