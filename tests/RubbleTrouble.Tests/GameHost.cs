@@ -2,7 +2,9 @@ using System;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Reflection;
+using System.Collections.Generic;
 using System.Threading;
+using Microsoft.Xna.Framework.Input;
 using SolveLin.ScreenContol;
 using Xunit;
 
@@ -92,6 +94,18 @@ namespace RubbleTrouble.Tests
             Invoke(() => CurrentScreen.TransitionEvent(aEvent));
             Assert.True(RunUntil(() => CurrentScreen is T && Field<object>(CurrentScreen, "iScreenState").ToString() == "eNormalUpdate", 600));
             return (T)CurrentScreen;
+        }
+
+        /// <summary>
+        /// Holds a key down for some frames, as the window's key events would, then lets it go
+        /// </summary>
+        public static void Press(Keys aKey, int aFrames = 2)
+        {
+            List<Keys> lKeys = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            Invoke(() => lKeys.Add(aKey));
+            RunFrames(aFrames);
+            Invoke(() => lKeys.Remove(aKey));
+            RunFrames(15);
         }
 
         public static string ErrorLog

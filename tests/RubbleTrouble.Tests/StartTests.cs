@@ -15,7 +15,7 @@ namespace RubbleTrouble.Tests
                 GameHost.Field<Menu>(GameHost.CurrentScreen, "iMenu").MenuOptions.Count > 0, 300));
 
             Menu lMenu = GameHost.Invoke(() => GameHost.Field<Menu>(GameHost.CurrentScreen, "iMenu"));
-            Assert.Equal(new[] { "NewGameMenuOption", "BuyGameMenuOption", "OptionsOption", "HighScoreOption", "InstructionsMenuOption", "CreditsOption" },
+            Assert.Equal(new[] { "NewGameMenuOption", "BuyGameMenuOption", "OptionsOption", "HighScoreOption", "InstructionsMenuOption", "CreditsOption", "QuitOption" },
                 lMenu.MenuOptions.Select(o => o.GetType().Name));
             Assert.Equal(MediaState.Playing, GameHost.Invoke(() => MediaPlayer.State));
             Assert.Equal("", GameHost.ErrorLog);

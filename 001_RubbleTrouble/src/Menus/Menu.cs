@@ -159,6 +159,10 @@ namespace RubbleTrouble.Menus
 
                 // Handle movement up and down through menu
                 iController1.GetMovement(gameTime, ref lMovement, ref lButton);
+                if ((iController2 != null) && (lMovement == SelectorControl.MovementDirectionType.NULL) && (lButton == SelectorControl.ButtonSelectionType.NULL))
+                {
+                    iController2.GetMovement(gameTime, ref lMovement, ref lButton);
+                }
                 if (lMovement == SelectorControl.MovementDirectionType.NORTH)
                 {
                     iCurrOption--;

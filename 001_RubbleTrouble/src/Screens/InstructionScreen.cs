@@ -32,7 +32,11 @@ namespace RubbleTrouble.Screens
             base(aStateMachine)
         {
             iGSO = GameServicesObjects.GetInstance();
+#if XBOX
             iControl = new XboxControl();
+#else
+            iControl = new KeyboardControl();
+#endif
         }
 
         public override void Draw(GameTime aGameTime)

@@ -49,6 +49,9 @@ namespace RubbleTrouble.Menus
             iMenuOptions.Add(new HighScoreOption(iFont, iDrawLevel, Color.White, Color.Cyan, this));
             iMenuOptions.Add(new InstructionsMenuOption(iFont, iDrawLevel, Color.White, Color.Cyan, this));
             iMenuOptions.Add(new CreditsOption(iFont, iDrawLevel, Color.White, Color.Cyan, this));
+#if !XBOX
+            iMenuOptions.Add(new QuitOption(iFont, iDrawLevel, Color.White, Color.Cyan, this));
+#endif
 
             lViewport = iGSO.Graphics.GraphicsDevice.Viewport;
             lButtonHeight = lViewport.Height;

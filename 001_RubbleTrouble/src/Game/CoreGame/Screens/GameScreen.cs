@@ -680,7 +680,11 @@ namespace RubbleTrouble.Screens
             ScoringFont.InitialiseScoringFont();
 
             // Reset the player data
+#if XBOX
             iPlayer1Data.Initialise(iFont, new XboxControl());
+#else
+            iPlayer1Data.Initialise(iFont, new MouseControl());
+#endif
             if (Continue == true)
             {
                 if (iPlayer1Data.RestartLevel() == true)

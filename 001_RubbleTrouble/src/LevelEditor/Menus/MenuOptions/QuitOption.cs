@@ -14,6 +14,7 @@ namespace RubbleTrouble.Menus.MenuOptions
 
         public override void Selected()
         {
+            Game.Exit();
         }
     }
 }

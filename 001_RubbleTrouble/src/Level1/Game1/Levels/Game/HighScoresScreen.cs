@@ -133,7 +133,11 @@ namespace RubbleTrouble.Screens
         {
             iGSO = GameServicesObjects.GetInstance();
 
+#if XBOX
             iControl = new XboxControl();
+#else
+            iControl = new KeyboardControl();
+#endif
 
             iHighScoreTable = new HighScoreTable();
             iHighScoreTable.LoadHighScoreTable();

@@ -28,7 +28,11 @@ namespace RubbleTrouble.Screens
             : base(aStateMachine)
         {
             iGSO = SolveLin.Services.GameServicesObjects.GetInstance();
+#if XBOX
             iControl = new XboxControl();
+#else
+            iControl = new KeyboardControl();
+#endif
         }
 
         public override void Draw(GameTime aGameTime)

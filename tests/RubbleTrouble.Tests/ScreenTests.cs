@@ -1,0 +1,53 @@
+using Microsoft.Xna.Framework.Input;
+using RubbleTrouble.Controls;
+using RubbleTrouble.Menus;
+using RubbleTrouble.Menus.MenuOptions;
+using RubbleTrouble.Screens;
+using Xunit;
+
+namespace RubbleTrouble.Tests
+{
+    public class ScreenTests
+    {
+        [Fact]
+        public void InstructionPagesTurnOnLeftControlAndWrapAndSpaceReturnsToTheTitle()
+        {
+            InstructionScreen lScreen = GameHost.ShowScreen<InstructionScreen>(8);
+            Assert.IsType<KeyboardControl>(GameHost.Field<SelectorControl>(lScreen, "iControl"));
+
+            GameHost.Press(Keys.LeftControl);
+            Assert.Equal(1, GameHost.Field<int>(lScreen, "iPageNo"));
+            GameHost.Press(Keys.LeftControl);
+            GameHost.Press(Keys.LeftControl);
+            Assert.Equal(0, GameHost.Field<int>(lScreen, "iPageNo"));
+
+            GameHost.Press(Keys.Space);
+            Assert.True(GameHost.RunUntil(() => GameHost.CurrentScreen is TitleScreen, 60));
+        }
+
+        [Fact]
+        public void CreditsReturnToTheTitleOnLeftControl()
+        {
+            CreditScreen lScreen = GameHost.ShowScreen<CreditScreen>(9);
+            Assert.IsType<KeyboardControl>(GameHost.Field<SelectorControl>(lScreen, "iControl"));
+
+            GameHost.Press(Keys.LeftControl);
+            Assert.True(GameHost.RunUntil(() => GameHost.CurrentScreen is TitleScreen, 60));
+        }
+
+        [Fact]
+        public void TheMainMenuAnswersTheKeyboardAndListsExitGameLast()
+        {
+            TitleScreen lScreen = GameHost.ShowScreen<TitleScreen>(1);
+            Menu lMenu = GameHost.Field<Menu>(lScreen, "iMenu");
+            Assert.True(GameHost.RunUntil(() => GameHost.Field<object>(lMenu, "iMenuState").ToString() == "eNormalUpdate", 300));
+            Assert.IsType<QuitOption>(lMenu.MenuOptions[lMenu.MenuOptions.Count - 1]);
+
+            GameHost.Press(Keys.Down);
+            Assert.Equal(1, GameHost.Field<int>(lMenu, "iCurrOption"));
+            GameHost.Press(Keys.Up);
+            GameHost.Press(Keys.Up);
+            Assert.Equal(lMenu.MenuOptions.Count - 1, GameHost.Field<int>(lMenu, "iCurrOption"));
+        }
+    }
+}
