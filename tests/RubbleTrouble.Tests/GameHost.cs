@@ -29,7 +29,7 @@ namespace RubbleTrouble.Tests
             Thread lThread = new Thread(() => { foreach (Action lWork in lWorkQueue.GetConsumingEnumerable()) lWork(); });
             lThread.IsBackground = true;
             lThread.Start();
-            sGame = Invoke(() => new Game1());
+            sGame = Invoke(() => { Game1 lGame = new Game1(); lGame.RunOneFrame(); return lGame; });
         }
 
         public static Game1 Game

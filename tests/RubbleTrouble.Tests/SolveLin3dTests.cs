@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework;
 using SolveLin.Graphics;
 using SolveLin.Maths;
 using SolveLin.SpatialPartioning;
-using SolveLin3dExample;
 using Xunit;
 
 namespace RubbleTrouble.Tests
@@ -251,7 +250,6 @@ namespace RubbleTrouble.Tests
         }
     }
 
-    [Collection("Game")]
     public class World3dTests
     {
         // the example's terrain (examples/SolveLin3dExample/Content/Terrain.obj): a plateau at height 12
@@ -259,10 +257,11 @@ namespace RubbleTrouble.Tests
         [Fact]
         public void TheExampleWorldAnswersFromItsTerrain()
         {
-            using (ExampleGame lGame = new ExampleGame())
+            // the game's own engine objects load the example's models (built into this test's Content)
+            GameHost.Invoke(() =>
             {
-                lGame.RunOneFrame();
-                World3d lWorld = lGame.World;
+                World3d lWorld = new World3d("Terrain");
+                lWorld.Initialize();
 
                 Assert.Equal(12, lWorld.GetHeightAt(new Vector3(0, 50, 0), 100), 3);
                 Assert.Equal(12, lWorld.GetHeightAt(new Vector3(-10, 50, 10), 100), 3);
@@ -288,7 +287,7 @@ namespace RubbleTrouble.Tests
                 Assert.Equal(0.5f, lDepth, 3);
                 Assert.True(Vector3.Distance(Vector3.Normalize(new Vector3(-1, 0, -1)), lImpactVector) < 1e-4f);
                 Assert.False(lWorld.RotationCollidesWith(lCrate, new Vector3(0, 29, 0), MathHelper.PiOver4, out lImpactVector, out lDepth));
-            }
+            });
         }
     }
 }
