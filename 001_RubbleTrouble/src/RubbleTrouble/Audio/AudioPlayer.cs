@@ -171,8 +171,8 @@ namespace RubbleTrouble.Audio
                     MediaPlayer.Pause();
                     iIsPlaying = false;
                 }
-                iCompleteCue = iGSO.SoundBank.GetCue("GameOver");
-                iCompleteCue.Play();
+                iGameOverCue = iGSO.SoundBank.GetCue("GameOver");
+                iGameOverCue.Play();
             }
         }
 

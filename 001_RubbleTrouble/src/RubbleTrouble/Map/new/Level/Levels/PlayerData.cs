@@ -367,6 +367,7 @@ namespace RubbleTrouble.Levels
             iBonusScoreAtStartOfLevel = iBonusScoreTotal = 0;
             iBonuses = 0;
             iNumberOfObjectsCleared = 0;
+            iRestarted = false;
 
             if (!iGSO.TrialMode)
             {
@@ -422,7 +423,6 @@ namespace RubbleTrouble.Levels
                     try
                     {
                         lLoaded = true;
-                        iRestarted = true;
                         iCurrentLevel = lBinaryReader.ReadUInt32();
                         iScoreAtStartOfLevel = lBinaryReader.ReadUInt32();
                         iBagsAtStartOfLevel = lBinaryReader.ReadUInt32();
@@ -446,6 +446,7 @@ namespace RubbleTrouble.Levels
                 }
             }
 
+            iRestarted = true;
             iScore = iScoreAtStartOfLevel;
             iDisplayScore = iScoreAtStartOfLevel;
             iBags = iBagsAtStartOfLevel;
