@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Collections.Generic;
 using System.Threading;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
+using RubbleTrouble.Menus;
 using SolveLin.ScreenContol;
 using Xunit;
 
@@ -19,7 +22,9 @@ namespace RubbleTrouble.Tests
     public static class GameHost
     {
         private static readonly BlockingCollection<Action> sWork = new BlockingCollection<Action>();
-        private static readonly Game1 sGame;
+        private static readonly object sStartLock = new object();
+        private static Game1 sGame;
+        private static string sStartedTo;
 
         static GameHost()
         {
@@ -29,15 +34,51 @@ namespace RubbleTrouble.Tests
             Thread lThread = new Thread(() => { foreach (Action lWork in lWorkQueue.GetConsumingEnumerable()) lWork(); });
             lThread.IsBackground = true;
             lThread.Start();
-            sGame = Invoke(() => { Game1 lGame = new Game1(); lGame.RunOneFrame(); return lGame; });
+        }
+
+        /// <summary>
+        /// Starts the game once, whichever test comes first: frames until its first screen shows its menu
+        /// </summary>
+        private static void Start()
+        {
+            lock (sStartLock)
+            {
+                if (sGame == null)
+                {
+                    sGame = Post(() => { Game1 lGame = new Game1(); lGame.RunOneFrame(); return lGame; });
+                    RunUntil(() => Menu(CurrentScreen) != null && Menu(CurrentScreen).MenuOptions.Count > 0, 300);
+                    sStartedTo = Invoke(() => CurrentScreen.GetType().Name + ": " +
+                        string.Join(", ", Menu(CurrentScreen).MenuOptions.Select(o => o.GetType().Name)) + "; music " + MediaPlayer.State);
+                }
+            }
+        }
+
+        /// <summary>
+        /// What the game had started to: its first screen, that screen's menu and the music
+        /// </summary>
+        public static string StartedTo
+        {
+            get { Start(); return sStartedTo; }
+        }
+
+        private static Menu Menu(ScreenView aScreen)
+        {
+            FieldInfo lField = aScreen.GetType().GetField("iMenu", BindingFlags.Instance | BindingFlags.NonPublic);
+            return lField == null ? null : (Menu)lField.GetValue(aScreen);
         }
 
         public static Game1 Game
         {
-            get { return sGame; }
+            get { Start(); return sGame; }
         }
 
         public static T Invoke<T>(Func<T> aWork)
+        {
+            Start();
+            return Post(aWork);
+        }
+
+        private static T Post<T>(Func<T> aWork)
         {
             T lResult = default(T);
             Exception lError = null;

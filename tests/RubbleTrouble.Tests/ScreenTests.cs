@@ -1,5 +1,6 @@
 using Microsoft.Xna.Framework.Input;
 using RubbleTrouble.Controls;
+using RubbleTrouble.Levels;
 using RubbleTrouble.Menus;
 using RubbleTrouble.Menus.MenuOptions;
 using RubbleTrouble.Screens;
@@ -13,6 +14,7 @@ namespace RubbleTrouble.Tests
         public void InstructionPagesTurnOnLeftControlAndWrapAndSpaceReturnsToTheTitle()
         {
             InstructionScreen lScreen = GameHost.ShowScreen<InstructionScreen>(8);
+            Assert.IsType<InstructionsLevel>(GameHost.Field<Level>(lScreen, "iDemoLevel"));
             Assert.IsType<KeyboardControl>(GameHost.Field<SelectorControl>(lScreen, "iControl"));
 
             GameHost.Press(Keys.LeftControl);
@@ -29,6 +31,7 @@ namespace RubbleTrouble.Tests
         public void CreditsReturnToTheTitleOnLeftControl()
         {
             CreditScreen lScreen = GameHost.ShowScreen<CreditScreen>(9);
+            Assert.IsType<DemoLevel>(GameHost.Field<Level>(lScreen, "iDemoLevel"));
             Assert.IsType<KeyboardControl>(GameHost.Field<SelectorControl>(lScreen, "iControl"));
 
             GameHost.Press(Keys.LeftControl);

@@ -1,7 +1,3 @@
-using System.Linq;
-using Microsoft.Xna.Framework.Media;
-using RubbleTrouble.Menus;
-using RubbleTrouble.Screens;
 using Xunit;
 
 namespace RubbleTrouble.Tests
@@ -11,13 +7,8 @@ namespace RubbleTrouble.Tests
         [Fact]
         public void TheGameStartsToItsTitleScreenWithTheTrialMenuAndTheTitleTrack()
         {
-            Assert.True(GameHost.RunUntil(() => GameHost.CurrentScreen is TitleScreen &&
-                GameHost.Field<Menu>(GameHost.CurrentScreen, "iMenu").MenuOptions.Count > 0, 300));
-
-            Menu lMenu = GameHost.Invoke(() => GameHost.Field<Menu>(GameHost.CurrentScreen, "iMenu"));
-            Assert.Equal(new[] { "NewGameMenuOption", "BuyGameMenuOption", "OptionsOption", "HighScoreOption", "InstructionsMenuOption", "CreditsOption", "QuitOption" },
-                lMenu.MenuOptions.Select(o => o.GetType().Name));
-            Assert.Equal(MediaState.Playing, GameHost.Invoke(() => MediaPlayer.State));
+            Assert.Equal("TitleScreen: NewGameMenuOption, BuyGameMenuOption, OptionsOption, HighScoreOption, " +
+                "InstructionsMenuOption, CreditsOption, QuitOption; music Playing", GameHost.StartedTo);
             Assert.Equal("", GameHost.ErrorLog);
         }
     }

@@ -67,7 +67,10 @@ namespace RubbleTrouble.Screens
                 iGSO.MainPlayerIndexSelected = false;
             }
 
+            iStoreSoundFlag = AudioPlayer.GetInstance().SoundFX;
+            AudioPlayer.GetInstance().SoundFX = false;
             iDemoLevel.Update(aGameTime);
+            AudioPlayer.GetInstance().SoundFX = iStoreSoundFlag;
             iMenu.Update(aGameTime);
             SolveLin.Time.PlayerTime.GetInstance().IncrementTime(aGameTime);
             AudioPlayer.GetInstance().PlayTitleTrack();
@@ -182,8 +185,6 @@ namespace RubbleTrouble.Screens
 
             iBorderImage = TextureLibrary.GetInstance().GetTexture("Backgrounds/border");
             iBorderImageRect = new Rectangle(0, 0, iBorderImage.Width, iBorderImage.Height);
-            iStoreSoundFlag = AudioPlayer.GetInstance().SoundFX;
-            AudioPlayer.GetInstance().SoundFX = false;
         }
 
         protected override void UnloadScreenContent()
@@ -191,7 +192,6 @@ namespace RubbleTrouble.Screens
             iMenu = null;
             iBackgroundImage = null;
             iBorderImage = null;
-            AudioPlayer.GetInstance().SoundFX = iStoreSoundFlag;
 
             iDemoLevel = null;
         }
