@@ -143,9 +143,13 @@ namespace RubbleTrouble.Tests
         public static void Press(Keys aKey, int aFrames = 2)
         {
             List<Keys> lKeys = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            Invoke(() => lKeys.Add(aKey));
-            RunFrames(aFrames);
-            Invoke(() => lKeys.Remove(aKey));
+            Invoke(() =>
+            {
+                sGame.RunOneFrame();
+                lKeys.Add(aKey);
+                for (int i = 0; i < aFrames; i++) sGame.RunOneFrame();
+                lKeys.Remove(aKey);
+            });
             RunFrames(15);
         }
 

@@ -23,5 +23,26 @@ namespace RubbleTrouble.Tests
 
             Assert.Equal(new[] { "900 A", "500 B", "300 C", "300 D" }, Ranking(lTable));
         }
+    
+        [Fact]
+        public void AFullTableTakesOnlyAScoreAboveItsLowestAndDropsTheLastOfTheLowest()
+        {
+            HighScoreTable lTable = new HighScoreTable();
+            lTable.Add(100, "L1");
+            Assert.True(lTable.NewHighScore(50));
+            lTable.Add(100, "L2");
+            for (int i = 1; i <= 8; i++)
+            {
+                lTable.Add(100 + i * 10, "P" + i);
+            }
+
+            Assert.Equal(10, lTable.CountEntries());
+            Assert.False(lTable.NewHighScore(100));
+            Assert.True(lTable.NewHighScore(101));
+            lTable.Add(150, "N");
+            Assert.Equal(10, lTable.CountEntries());
+            Assert.Equal(new[] { "L1" }, lTable[-100]);
+            Assert.Equal(new[] { "P5", "N" }, lTable[-150]);
+        }
     }
 }

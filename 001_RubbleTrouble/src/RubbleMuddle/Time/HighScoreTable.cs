@@ -188,6 +188,8 @@ namespace RubbleTrouble.Screens
                     FileStream highScoreFile = File.OpenRead(highScoreFileName);
                     BinaryReader Reader = new BinaryReader(highScoreFile);
                     this.Clear();
+                    iHighestScore = 0;
+                    iLowestScore = int.MaxValue;
 
                     try
                     {
@@ -201,7 +203,7 @@ namespace RubbleTrouble.Screens
                     }
                     catch
                     {
-                        File.Delete(sHighScoreTableName);
+                        File.Delete(highScoreFileName);
                     }
                     finally
                     {
