@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Microsoft.Xna.Framework.GamerServices;
@@ -6,6 +7,7 @@ using Microsoft.Xna.Framework.Input;
 using RubbleTrouble.Levels;
 using RubbleTrouble.Menus;
 using RubbleTrouble.Screens;
+using SolveLin.ScreenContol;
 using SolveLin.Services;
 using Xunit;
 using Dir = RubbleTrouble.Controls.SelectorControl.MovementDirectionType;
@@ -20,15 +22,27 @@ namespace RubbleTrouble.Tests
     {
         public readonly string DataFolder = Path.Combine(Path.GetTempPath(), "rt-data-" + Guid.NewGuid().ToString("N"));
         private readonly string iOldDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+        private Microsoft.Xna.Framework.Storage.StorageDevice iFullGameDevice;
+        private readonly HighScoreTable iHighScores;
+        private readonly List<KeyValuePair<int, string>> iHighScoresBefore = new List<KeyValuePair<int, string>>();
 
         public StorageScope(bool aFullGame)
         {
+            // the game has started (in trial mode) before the test changes anything
+            GameHost.RunFrames(1);
+            iHighScores = GameHost.Field<HighScoreTable>(EventTransitionMap.GetInstance().GetScreenView(3), "iHighScoreTable");
+            foreach (KeyValuePair<int, NamesList> lEntry in iHighScores)
+            {
+                iHighScoresBefore.AddRange(lEntry.Value.Select(n => new KeyValuePair<int, string>(-lEntry.Key, n)));
+            }
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataFolder);
             Guide.IsTrialMode = !aFullGame;
-            Assert.True(GameHost.RunUntil(() => GameServicesObjects.GetInstance().TrialMode == !aFullGame && GameHost.CurrentScreen is TitleScreen, 600));
+            Assert.True(GameHost.RunUntil(() => GameServicesObjects.GetInstance().TrialMode == !aFullGame && GameHost.CurrentScreen is TitleScreen &&
+                (!aFullGame || ((Game1)GameServicesObjects.GetInstance().Game).StoreDevice != null), 600));
             if (!aFullGame)
             {
-                // a device chosen in an earlier full game is forgotten: trial mode must not ask for one
+                // a device chosen in an earlier full game is put aside: trial mode must not ask for one
+                iFullGameDevice = GameHost.Game.StoreDevice;
                 GameHost.Game.StoreDevice = null;
             }
         }
@@ -42,7 +56,18 @@ namespace RubbleTrouble.Tests
         {
             Guide.IsTrialMode = true;
             GameHost.RunUntil(() => GameServicesObjects.GetInstance().TrialMode, 600);
+            if (GameHost.Game.StoreDevice == null)
+            {
+                GameHost.Game.StoreDevice = iFullGameDevice;
+            }
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", iOldDataHome);
+
+            // the high-score screen's table as the test found it
+            GameHost.Invoke(() =>
+            {
+                iHighScores.Clear();
+                iHighScoresBefore.ForEach(e => iHighScores.Add(e.Key, e.Value));
+            });
         }
     }
 

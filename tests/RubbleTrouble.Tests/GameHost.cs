@@ -138,17 +138,20 @@ namespace RubbleTrouble.Tests
         }
 
         /// <summary>
-        /// Holds a key down for some frames, as the window's key events would, then lets it go
+        /// Holds a key down for some updates, as the window's key events would, then lets it go
         /// </summary>
         public static void Press(Keys aKey, int aFrames = 2)
         {
             List<Keys> lKeys = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             Invoke(() =>
             {
+                // one update a frame while the key is down, however long the frames take to draw
+                sGame.IsFixedTimeStep = false;
                 sGame.RunOneFrame();
                 lKeys.Add(aKey);
                 for (int i = 0; i < aFrames; i++) sGame.RunOneFrame();
                 lKeys.Remove(aKey);
+                sGame.IsFixedTimeStep = true;
             });
             RunFrames(15);
         }
