@@ -73,17 +73,24 @@ namespace RubbleTrouble.Tests
 
     public class FullGameTests
     {
-        private static Menu ReadyMenu(object aScreen, string aField)
+        /// <summary>
+        /// A new game quit from its pause menu with that score
+        /// </summary>
+        private static void QuitANewGameWith(uint aScore)
         {
-            Menu lMenu = null;
-            Assert.True(GameHost.RunUntil(() => (lMenu = GameHost.Field<Menu>(aScreen, aField)) != null &&
-                GameHost.Field<object>(lMenu, "iMenuState").ToString() == "eNormalUpdate", 300));
-            return lMenu;
+            ScriptedControl lControl = new ScriptedControl();
+            GameScreen lScreen = GameplayTests.StartNewGame(lControl);
+            GameHost.RunFrames(2);
+            GameHost.Invoke(() => GameplayTests.LevelOf(lScreen).Player1Data.AddScore(aScore));
+            lControl.Press(Button.QUIT);
+            GameHost.ReadyMenu(lScreen, "iPausedMenu");
+            lControl.Add(Dir.SOUTH, Button.NULL, 3);
+            lControl.Press(Button.SELECT);
         }
 
         private static GameScreen ContinueFromTheTitle()
         {
-            ReadyMenu(GameHost.ShowScreen<TitleScreen>(1), "iMenu");
+            GameHost.ReadyMenu(GameHost.ShowScreen<TitleScreen>(1), "iMenu");
             GameHost.Press(Keys.Down);
             GameHost.Press(Keys.LeftControl);
             Assert.True(GameHost.RunUntil(() => GameHost.CurrentScreen is GameScreen && GameplayTests.LevelOf((GameScreen)GameHost.CurrentScreen) != null, 300));
@@ -139,7 +146,7 @@ namespace RubbleTrouble.Tests
                 GameHost.RunFrames(2);
 
                 lControl.Press(Button.QUIT);
-                Menu lPause = ReadyMenu(lScreen, "iPausedMenu");
+                Menu lPause = GameHost.ReadyMenu(lScreen, "iPausedMenu");
                 Assert.Equal("SaveAndQuitOption", lPause.MenuOptions.Last().GetType().Name);
                 lControl.Add(Dir.SOUTH, Button.NULL, 4);
                 lControl.Press(Button.SELECT);
@@ -162,14 +169,7 @@ namespace RubbleTrouble.Tests
         {
             using (StorageScope lStorage = new StorageScope(true))
             {
-                ScriptedControl lControl = new ScriptedControl();
-                GameScreen lScreen = GameplayTests.StartNewGame(lControl);
-                GameHost.RunFrames(2);
-                GameHost.Invoke(() => GameplayTests.LevelOf(lScreen).Player1Data.AddScore(600000));
-                lControl.Press(Button.QUIT);
-                ReadyMenu(lScreen, "iPausedMenu");
-                lControl.Add(Dir.SOUTH, Button.NULL, 3);
-                lControl.Press(Button.SELECT);
+                QuitANewGameWith(600000);
                 Assert.True(GameHost.RunUntil(() => GameHost.CurrentScreen is HighScoresScreen &&
                     GameHost.Field<bool>(GameHost.CurrentScreen, "iNormalUpdate"), 600));
                 Assert.True(((HighScoresScreen)GameHost.CurrentScreen).EnterNewScore);
@@ -226,20 +226,13 @@ namespace RubbleTrouble.Tests
         {
             using (StorageScope lStorage = new StorageScope(false))
             {
-                ScriptedControl lControl = new ScriptedControl();
-                GameScreen lScreen = GameplayTests.StartNewGame(lControl);
-                GameHost.RunFrames(2);
-                GameHost.Invoke(() => GameplayTests.LevelOf(lScreen).Player1Data.AddScore(600000));
-                lControl.Press(Button.QUIT);
-                ReadyMenu(lScreen, "iPausedMenu");
-                lControl.Add(Dir.SOUTH, Button.NULL, 3);
-                lControl.Press(Button.SELECT);
+                QuitANewGameWith(600000);
                 Assert.True(GameHost.RunUntil(() => GameHost.CurrentScreen is TitleScreen, 300));
                 Assert.Null(((Game1)GameServicesObjects.GetInstance().Game).StoreDevice);
                 Assert.False(Directory.Exists(lStorage.DataFolder));
 
                 TitleScreen lTitle = (TitleScreen)GameHost.CurrentScreen;
-                ReadyMenu(lTitle, "iMenu");
+                GameHost.ReadyMenu(lTitle, "iMenu");
                 GameHost.Press(Keys.Down);
                 GameHost.Press(Keys.LeftControl);
                 Assert.True(GameHost.RunUntil(() => GameHost.Field<Level>(lTitle, "iDemoLevel") != null &&

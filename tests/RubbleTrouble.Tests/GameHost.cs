@@ -156,6 +156,17 @@ namespace RubbleTrouble.Tests
             RunFrames(15);
         }
 
+        /// <summary>
+        /// The screen's menu in that field, once it updates normally (past its transition in)
+        /// </summary>
+        public static Menu ReadyMenu(object aScreen, string aField)
+        {
+            Menu lMenu = null;
+            Assert.True(RunUntil(() => (lMenu = Field<Menu>(aScreen, aField)) != null &&
+                Field<object>(lMenu, "iMenuState").ToString() == "eNormalUpdate", 300));
+            return lMenu;
+        }
+
         public static string ErrorLog
         {
             get { return File.Exists("error.log") ? File.ReadAllText("error.log") : ""; }

@@ -18,14 +18,6 @@ namespace RubbleTrouble.Tests
 {
     public class OptionsTests
     {
-        private static Menu MenuOf(object aScreen, string aField)
-        {
-            Menu lMenu = GameHost.Field<Menu>(aScreen, aField);
-            Assert.True(GameHost.RunUntil(() => (lMenu = GameHost.Field<Menu>(aScreen, aField)) != null &&
-                GameHost.Field<object>(lMenu, "iMenuState").ToString() == "eNormalUpdate", 300));
-            return lMenu;
-        }
-
         private static string Toggle(Menu aMenu, int aOption)
         {
             MenuOption lOption = aMenu.MenuOptions[aOption];
@@ -36,11 +28,11 @@ namespace RubbleTrouble.Tests
         public void TitleOptionsToggleTheMusicAndTheSoundEffectsThatTheGameThenPlays()
         {
             TitleScreen lTitle = GameHost.ShowScreen<TitleScreen>(1);
-            MenuOf(lTitle, "iMenu");
+            GameHost.ReadyMenu(lTitle, "iMenu");
             GameHost.Press(Keys.Down);
             GameHost.Press(Keys.Down);
             GameHost.Press(Keys.LeftControl);
-            Menu lOptions = MenuOf(lTitle, "iMenu");
+            Menu lOptions = GameHost.ReadyMenu(lTitle, "iMenu");
             Assert.IsType<OptionsMenu>(lOptions);
             Assert.Equal(new[] { "SoundFXOption", "MusicOption", "MainMenuOption" }, lOptions.MenuOptions.Select(o => o.GetType().Name));
             Assert.Equal(new[] { "ON", "ON" }, new[] { Toggle(lOptions, 0), Toggle(lOptions, 1) });
@@ -58,7 +50,7 @@ namespace RubbleTrouble.Tests
             GameHost.Press(Keys.Down);
             GameHost.Press(Keys.Down);
             GameHost.Press(Keys.LeftControl);
-            Assert.IsType<MainMenu>(MenuOf(lTitle, "iMenu"));
+            Assert.IsType<MainMenu>(GameHost.ReadyMenu(lTitle, "iMenu"));
 
             // in a game, the short-time warning now ticks no cue
             try
@@ -83,11 +75,11 @@ namespace RubbleTrouble.Tests
             GameScreen lScreen = GameplayTests.StartNewGame(lControl);
             GameHost.RunFrames(2);
             lControl.Press(Button.QUIT);
-            MenuOf(lScreen, "iPausedMenu");
+            GameHost.ReadyMenu(lScreen, "iPausedMenu");
             lControl.Add(Dir.SOUTH, Button.NULL, 2);
             lControl.Press(Button.SELECT);
             Assert.True(GameHost.RunUntil(() => GameHost.Field<Menu>(lScreen, "iPausedMenu") is PausedOptionsMenu, 200));
-            Menu lOptions = MenuOf(lScreen, "iPausedMenu");
+            Menu lOptions = GameHost.ReadyMenu(lScreen, "iPausedMenu");
             Assert.Equal(new[] { "SoundFXOption", "MusicOption", "PauseMenuOption" }, lOptions.MenuOptions.Select(o => o.GetType().Name));
 
             lControl.Add(Dir.SOUTH, Button.NULL, 2);

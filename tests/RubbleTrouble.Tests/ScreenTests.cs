@@ -42,8 +42,7 @@ namespace RubbleTrouble.Tests
         public void TheMainMenuAnswersTheKeyboardAndListsExitGameLast()
         {
             TitleScreen lScreen = GameHost.ShowScreen<TitleScreen>(1);
-            Menu lMenu = GameHost.Field<Menu>(lScreen, "iMenu");
-            Assert.True(GameHost.RunUntil(() => GameHost.Field<object>(lMenu, "iMenuState").ToString() == "eNormalUpdate", 300));
+            Menu lMenu = GameHost.ReadyMenu(lScreen, "iMenu");
             Assert.IsType<QuitOption>(lMenu.MenuOptions[lMenu.MenuOptions.Count - 1]);
 
             GameHost.Press(Keys.Down);
