@@ -44,6 +44,11 @@ namespace SolveLin.Pipeline
                         lNormals.Add(ReadVector(lWords));
                         break;
                     case "f":
+                        // a face whose corners name no normal is skipped
+                        if (lWords[1].Split('/').Length < 3)
+                        {
+                            break;
+                        }
                         for (int i = 3; i < lWords.Length; ++i)
                         {
                             AddCorner(lBuilder, lNormalChannel, lNormals, lWords[1]);

@@ -283,10 +283,21 @@ namespace RubbleTrouble.Tests
                 float lDepth;
                 Assert.True(lWorld.CollidesWith(lCrate, new Vector3(0, 15, 0), Vector3.Down, out lDistanceToImpact, false));
                 Assert.False(lWorld.CollidesWith(lCrate, new Vector3(0, 30, 0), Vector3.Down, out lDistanceToImpact, false));
+                // the crate placed at height 20 and tried at 15: its sphere lies 0.5 below the plateau's nearest point
+                lCrateModel.Position = new Vector3(0, 20, 0);
+                Assert.True(lWorld.CollidesWith(lCrate, new Vector3(0, 15, 0), Vector3.Down, out lDistanceToImpact, false));
+                Assert.Equal(0.5f, lDistanceToImpact, 3);
+                lCrateModel.Position = Vector3.Zero;
                 Assert.True(lWorld.RotationCollidesWith(lCrate, new Vector3(0, 14, 0), MathHelper.PiOver4, out lImpactVector, out lDepth));
                 Assert.Equal(0.5f, lDepth, 3);
                 Assert.True(Vector3.Distance(Vector3.Normalize(new Vector3(-1, 0, -1)), lImpactVector) < 1e-4f);
                 Assert.False(lWorld.RotationCollidesWith(lCrate, new Vector3(0, 29, 0), MathHelper.PiOver4, out lImpactVector, out lDepth));
+
+                // scaled to a size of 2, again and again: its bounding sphere keeps a radius of 1
+                lCrateModel.ScaleModel(2);
+                Assert.Equal(1, lCrateModel.MasterBoundingSphere.Radius, 3);
+                lCrateModel.ScaleModel(2);
+                Assert.Equal(1, lCrateModel.MasterBoundingSphere.Radius, 3);
             });
         }
     }

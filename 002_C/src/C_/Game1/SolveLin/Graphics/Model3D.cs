@@ -185,7 +185,7 @@ namespace SolveLin.Graphics
 
             iModel.Root.Transform = iModel.Root.Transform * Matrix.CreateScale(scale);
             iModel.CopyAbsoluteBoneTransformsTo(iModelBonesArray);
-            iMasterBoundingSphere = Transforms.TransformBoundingSphere(iMasterBoundingSphere, iModel.Root.Transform);
+            iMasterBoundingSphere = Transforms.TransformBoundingSphere(iMasterBoundingSphere, Matrix.CreateScale(scale));
             
         }
 
@@ -240,17 +240,22 @@ namespace SolveLin.Graphics
         {
             StreamWriter out1 = new StreamWriter(aFilename);
 
-            out1.WriteLine("BONE INFORMATION:");
-            ModelBone rootBone = iModel.Root;
-            WriteBoneStructure(rootBone,0,out1);
-            out1.WriteLine(); out1.WriteLine();
-            out1.WriteLine("MODEL MESH:");
-            foreach (ModelMesh mesh in iModel.Meshes)
+            try
             {
-                WriteModelMesh(iModel.Meshes.IndexOf(mesh), mesh, out1);
+                out1.WriteLine("BONE INFORMATION:");
+                ModelBone rootBone = iModel.Root;
+                WriteBoneStructure(rootBone,0,out1);
+                out1.WriteLine(); out1.WriteLine();
+                out1.WriteLine("MODEL MESH:");
+                foreach (ModelMesh mesh in iModel.Meshes)
+                {
+                    WriteModelMesh(iModel.Meshes.IndexOf(mesh), mesh, out1);
+                }
             }
-
-            out1.Close();
+            finally
+            {
+                out1.Close();
+            }
         }
 
         private void WriteBoneStructure(ModelBone aBone, int aLevel, StreamWriter aWriter)

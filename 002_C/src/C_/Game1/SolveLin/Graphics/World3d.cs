@@ -19,6 +19,7 @@ namespace SolveLin.Graphics
         private string iModelName;
         private OctTree iOctTree;
         private GameServicesObjects iGso;
+        private RasterizerState iWireFrameState = new RasterizerState { CullMode = CullMode.None, FillMode = FillMode.WireFrame };
 
         public Vector3 Gravity
         {
@@ -79,7 +80,7 @@ namespace SolveLin.Graphics
 
                 if (outNode != null  && indices.Count() > 0)
                 {
-                    iGso.Graphics.GraphicsDevice.RasterizerState = new RasterizerState { CullMode = CullMode.None, FillMode = FillMode.WireFrame };
+                    iGso.Graphics.GraphicsDevice.RasterizerState = iWireFrameState;
                     iGso.BasicEffect.VertexColorEnabled = false;
 
                     iGso.BasicEffect.View = iGso.GameCamera.View;
@@ -176,7 +177,7 @@ namespace SolveLin.Graphics
         public bool CollidesWith(Sprite3d aSprite, Vector3 aCurrentPosition, Vector3 aTrajectory, out float aDistanceToImpact, bool aTriangleCheck)
         {
             bool result = false;
-            aDistanceToImpact = 0.0f;
+            aDistanceToImpact = float.MaxValue;
 
             Vector3 endPoint = aCurrentPosition + aTrajectory;
             Vector3 trajectoryN =  aTrajectory;
@@ -233,6 +234,12 @@ namespace SolveLin.Graphics
                         }
                     }
                 }
+            }
+
+            // no distance to impact found
+            if (aDistanceToImpact == float.MaxValue)
+            {
+                aDistanceToImpact = 0.0f;
             }
 
             return result;
