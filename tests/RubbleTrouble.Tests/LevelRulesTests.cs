@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using RubbleTrouble.Graphics;
+using RubbleTrouble.Graphics.GridObjectStates;
 using RubbleTrouble.Levels;
 using SolveLin.Time;
 using Xunit;
@@ -42,6 +44,85 @@ namespace RubbleTrouble.Tests
                 Assert.True(lLevel.CalculateFallOff(lLevel.GetCell(2, 2).GridObject, ref lNewX, ref lNewY));
                 Assert.Equal(new[] { 592u, 156u }, new[] { lNewX, lNewY });
                 Assert.False(lLevel.CalculateFallOff(lLevel.GetCell(2, 3).GridObject, ref lNewX, ref lNewY));
+
+                // a stationary object takes back the cell it stands in
+                GridObject lSlate = lLevel.GetCell(3, 3).GridObject;
+                lLevel.GetCell(3, 3).GridObject = null;
+                lSlate.Update(new GameTime());
+                Assert.Same(lSlate, lLevel.GetCell(3, 3).GridObject);
+
+                // a row shorter than the widest leaves its last cells empty
+                TestLevel lRagged = TestLevel.Create(
+                    "S",
+                    "SI.",
+                    "[=]");
+                Assert.IsType<Slate>(lRagged.GetCell(0, 0).GridObject);
+                Assert.Null(lRagged.GetCell(2, 0).GridObject);
+                Assert.IsType<Ironore>(lRagged.GetCell(1, 1).GridObject);
+            });
+        }
+
+        [Fact]
+        public void MovesAndAnimationsFollowTheTimeThatPassedNotTheNumberOfUpdates()
+        {
+            GameHost.Invoke(() =>
+            {
+                // one move checked once after a second, one checked ten times in it: both fell the same way
+                Sprite2D lOnce = new Sprite2D(null, 0f);
+                Sprite2D lEachUpdate = new Sprite2D(null, 0f);
+                lOnce.MoveTo(0, 1000, 0f, 9.8f, 0.1f, true);
+                lEachUpdate.MoveTo(0, 1000, 0f, 9.8f, 0.1f, true);
+                for (int i = 0; i < 10; i++)
+                {
+                    PlayerTime.GetInstance().IncrementTime(new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(100)));
+                    lEachUpdate.MoveTo(0, 1000, 0f, 9.8f, 0.1f, true);
+                }
+                lOnce.MoveTo(0, 1000, 0f, 9.8f, 0.1f, true);
+                Assert.InRange(lOnce.Position.Y, 97, 98);
+                Assert.Equal(lOnce.Position, lEachUpdate.Position);
+
+                // a frame shown for a second and a half has outlasted its delay of one second
+                Rectangle lFirst = new Rectangle(0, 0, 32, 32), lSecond = new Rectangle(33, 0, 32, 32);
+                AnimationList lAnimation = new AnimationList(new List<Rectangle> { lFirst, lSecond }, 1000);
+                bool lCompleted = false;
+                float lScale = 1, lRotation = 0;
+                Assert.Equal(lFirst, lAnimation.GetFrame(ref lCompleted, ref lScale, ref lRotation));
+                PlayerTime.GetInstance().IncrementTime(new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(1500)));
+                Assert.Equal(lSecond, lAnimation.GetFrame(ref lCompleted, ref lScale, ref lRotation));
+            });
+        }
+
+        [Fact]
+        public void ABonusBombBlowsUpTheRocksUpToTenSquaresAwayAndToTheLevelsEdges()
+        {
+            GameHost.Invoke(() =>
+            {
+                Func<TestLevel, uint, string[]> lBlast = (aLevel, aX) =>
+                {
+                    typeof(Level).GetField("iPlayer1Data", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(aLevel, new PlayerData());
+                    BonusBomb lBomb = new BonusBomb(aLevel);
+                    lBomb.Position = aLevel.GetCell(aX, 1).GridObject.Position;
+                    aLevel.GetCell(aX, 1).GridObject = lBomb;
+                    lBomb.AddGridCell(aLevel.GetCell(aX, 1));
+                    lBomb.Selected(aLevel.Player1Data);
+                    // a row a string: R for a rock blown up, S for one that stays
+                    return Enumerable.Range(0, 2).Select(y => string.Concat(Enumerable.Range(0, (int)aLevel.GetMaxGridX()).Select(x =>
+                    {
+                        GridObject lObject = aLevel.GetCell((uint)x, (uint)y).GridObject;
+                        return lObject == null ? '.' : lObject.GetState() is RemovingState ? 'R' : 'S';
+                    }))).ToArray();
+                };
+
+                // twelve columns from the left edge: the two columns more than ten away stay
+                Assert.Equal(new[] { "SSRRRRRRRRRRRRRR", "SSRRRRRRRRRR.RRR" }, lBlast(TestLevel.Create(
+                    "SSSSSSSSSSSSSSSS",
+                    "SSSSSSSSSSSSSSSS",
+                    "[==============]"), 12));
+                // three columns from it: all up to the edge, column 0 too
+                Assert.Equal(new[] { "RRRR", "RRR." }, lBlast(TestLevel.Create(
+                    "SSSS",
+                    "SSSS",
+                    "[==]"), 3));
             });
         }
 

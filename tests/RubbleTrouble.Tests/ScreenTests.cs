@@ -1,3 +1,4 @@
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using RubbleTrouble.Controls;
 using RubbleTrouble.Levels;
@@ -10,6 +11,20 @@ namespace RubbleTrouble.Tests
 {
     public class ScreenTests
     {
+        /// <summary>
+        /// A control held down through a frame: every read in it gives the same direction
+        /// </summary>
+        private class HeldControl : SelectorControl
+        {
+            public MovementDirectionType Direction;
+
+            public override void GetMovement(GameTime aGameTime, ref MovementDirectionType aDirection, ref ButtonSelectionType aButton)
+            {
+                aDirection = Direction;
+                aButton = ButtonSelectionType.NULL;
+            }
+        }
+
         [Fact]
         public void InstructionPagesTurnOnLeftControlAndWrapAndSpaceReturnsToTheTitle()
         {
@@ -50,6 +65,16 @@ namespace RubbleTrouble.Tests
             GameHost.Press(Keys.Up);
             GameHost.Press(Keys.Up);
             Assert.Equal(lMenu.MenuOptions.Count - 1, GameHost.Field<int>(lMenu, "iCurrOption"));
+
+            // a press held through one update moves the cursor one step, however many options there are
+            GameHost.Invoke(() =>
+            {
+                SelectorControl lControl = lMenu.Control1;
+                lMenu.Control1 = new HeldControl { Direction = SelectorControl.MovementDirectionType.SOUTH };
+                lMenu.Update(new GameTime());
+                lMenu.Control1 = lControl;
+            });
+            Assert.Equal(0, GameHost.Field<int>(lMenu, "iCurrOption"));
         }
     }
 }

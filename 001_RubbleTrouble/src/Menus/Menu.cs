@@ -156,44 +156,44 @@ namespace RubbleTrouble.Menus
             foreach (MenuOption option in iMenuOptions)
             {
                 option.Update(gameTime);
+            }
 
-                // Handle movement up and down through menu
-                iController1.GetMovement(gameTime, ref lMovement, ref lButton);
-                if ((iController2 != null) && (lMovement == SelectorControl.MovementDirectionType.NULL) && (lButton == SelectorControl.ButtonSelectionType.NULL))
-                {
-                    iController2.GetMovement(gameTime, ref lMovement, ref lButton);
-                }
-                if (lMovement == SelectorControl.MovementDirectionType.NORTH)
-                {
-                    iCurrOption--;
-                }
-                else if (lMovement == SelectorControl.MovementDirectionType.SOUTH)
-                {
-                    iCurrOption++;
-                }
+            // Handle movement up and down through menu, once a frame
+            iController1.GetMovement(gameTime, ref lMovement, ref lButton);
+            if ((iController2 != null) && (lMovement == SelectorControl.MovementDirectionType.NULL) && (lButton == SelectorControl.ButtonSelectionType.NULL))
+            {
+                iController2.GetMovement(gameTime, ref lMovement, ref lButton);
+            }
+            if (lMovement == SelectorControl.MovementDirectionType.NORTH)
+            {
+                iCurrOption--;
+            }
+            else if (lMovement == SelectorControl.MovementDirectionType.SOUTH)
+            {
+                iCurrOption++;
+            }
 
-                if (iCurrOption < 0)
-                {
-                    iCurrOption = iMenuOptions.Count - 1;
-                }
-                else if (iCurrOption >= iMenuOptions.Count)
-                {
-                    iCurrOption = 0;
-                }
+            if (iCurrOption < 0)
+            {
+                iCurrOption = iMenuOptions.Count - 1;
+            }
+            else if (iCurrOption >= iMenuOptions.Count)
+            {
+                iCurrOption = 0;
+            }
 
-                // Did we select the menu item?
-                if (lButton == SelectorControl.ButtonSelectionType.SELECT)
+            // Did we select the menu item?
+            if (lButton == SelectorControl.ButtonSelectionType.SELECT)
+            {
+                MenuOption lMenuOption = iMenuOptions[iCurrOption];
+                if (lMenuOption.IsToggle)
                 {
-                    MenuOption lMenuOption = iMenuOptions[iCurrOption];
-                    if (lMenuOption.IsToggle)
-                    {
-                        lMenuOption.Selected();
-                    }
-                    else
-                    {
-                        iDelegate.InitialiseTransitionOut();
-                        iMenuState = MenuStates.eTransitionOut;
-                    }
+                    lMenuOption.Selected();
+                }
+                else
+                {
+                    iDelegate.InitialiseTransitionOut();
+                    iMenuState = MenuStates.eTransitionOut;
                 }
             }
         }

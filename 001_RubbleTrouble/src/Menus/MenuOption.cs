@@ -153,12 +153,12 @@ namespace RubbleTrouble.Menus
                 foreach (KeyValuePair<int, String> iPair in aToggleOptions)
                 {
                     FontString iToggleFontString = new FontString(aFont, iPair.Value, aDrawLevel, 0.0f);
-                    lImageStart = Math.Max((int)iToggleFontString.MeasurementPixels.X, lImageStart);
+                    lImageStart += (int)iToggleFontString.MeasurementPixels.X + 5;
 
                     iToggleOptions.Add(iPair.Key, iToggleFontString);
                 }
 
-                iSizeXPixels = lImageStart + iPixelSpace;
+                iSizeXPixels += iPixelSpace + lImageStart;
             }
         }
         #endregion
@@ -238,7 +238,7 @@ namespace RubbleTrouble.Menus
                         iFS.Draw(aGameTime);
                     }
                 }
-                base.Update(aGameTime);
+                base.Draw(aGameTime);
             }
         }
         #endregion

@@ -61,7 +61,7 @@ namespace RubbleTrouble.Graphics
             }
             if (iFirstAnimation == false)
             {
-                if (runTime.Milliseconds >= iDelayBetweenFrames)
+                if (runTime.TotalMilliseconds >= iDelayBetweenFrames)
                 {
                     iFrameNumber = ((iFrameNumber + 1) >= iFrames.Count ? 0 : iFrameNumber + 1);
                     aCompleted = iFrameNumber == 0;

@@ -257,6 +257,7 @@ namespace RubbleTrouble.Screens
             Color[] data = new Color[temp.Width * temp.Height];
             temp.GetData<Color>(data);
             target.SetData<Color>(data);
+            renderTarget.Dispose();
 
             return target;
         }

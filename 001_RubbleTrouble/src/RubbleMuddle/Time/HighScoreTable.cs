@@ -137,29 +137,39 @@ namespace RubbleTrouble.Screens
                 }
             }
 
-            if (highScoreFileName != null)
+            try
             {
-                FileStream highScoreFile = File.Create(highScoreFileName);
-                BinaryWriter Writer = new BinaryWriter(highScoreFile);
-
-                foreach (KeyValuePair<int, NamesList> kvp in this)
+                if (highScoreFileName != null)
                 {
-                    int score = Math.Abs(kvp.Key);
+                    FileStream highScoreFile = File.Create(highScoreFileName);
+                    BinaryWriter Writer = new BinaryWriter(highScoreFile);
 
-                    foreach (String name in kvp.Value)
+                    try
                     {
-                        Writer.Write(score);
-                        Writer.Write(name);
+                        foreach (KeyValuePair<int, NamesList> kvp in this)
+                        {
+                            int score = Math.Abs(kvp.Key);
+
+                            foreach (String name in kvp.Value)
+                            {
+                                Writer.Write(score);
+                                Writer.Write(name);
+                            }
+                        }
+                    }
+                    finally
+                    {
+                        Writer.Close();
+                        highScoreFile.Close();
                     }
                 }
-
-                Writer.Close();
-                highScoreFile.Close();
             }
-
-            if (container != null)
+            finally
             {
-                container.Dispose();
+                if (container != null)
+                {
+                    container.Dispose();
+                }
             }
         }
 
@@ -203,6 +213,9 @@ namespace RubbleTrouble.Screens
                     }
                     catch
                     {
+                        // the file is closed before it can be deleted
+                        Reader.Close();
+                        highScoreFile.Close();
                         File.Delete(highScoreFileName);
                     }
                     finally

@@ -124,13 +124,10 @@ namespace RubbleTrouble.Audio
 
         public void StopClockTickingSound()
         {
-            if (iSoundFX)
+            if (iClockTickCue != null)
             {
-                if (iClockTickCue != null)
-                {
-                    iClockTickCue.Stop(AudioStopOptions.Immediate);
-                    iClockTickCue = null;
-                }
+                iClockTickCue.Stop(AudioStopOptions.Immediate);
+                iClockTickCue = null;
             }
         }
 
@@ -183,6 +180,7 @@ namespace RubbleTrouble.Audio
                 if (iMusic)
                 {
                     MediaPlayer.Resume();
+                    iIsPlaying = true;
                 }
                 if (iGameOverCue != null)
                 {

@@ -48,7 +48,7 @@ namespace RubbleTrouble.Graphics
 
         public override bool IsTheSameTypeAs(GridObject aObject)
         {
-            return (aObject is RubbleTrouble.Graphics.CentrePlatform);
+            return (aObject is LeftUpPlatform);
         }
 
         public override void PlayLandedSoundFX()

@@ -349,7 +349,7 @@ namespace RubbleTrouble.Levels
                     right = false;
                 if (left && right)
                 {
-                    Random aRandom = new Random();
+                    Random aRandom = iShakeLevel;
                     uint select = (uint)aRandom.Next(2);
                     left = (select == 0);
                     right = (select == 1);
@@ -448,13 +448,13 @@ namespace RubbleTrouble.Levels
                 string line = iLevelData.iLevelGrid[y];
                 for (uint x = 0; x < iLevelData.iGx; ++x)
                 {
-                    if (line.Substring((int)x, 1) == "X")
+                    if (x < line.Length && line.Substring((int)x, 1) == "X")
                     {
                         // Disable so not overwritten later on when object falls.
                         iRockFallPositions.Add(new Vector2(x, y));
                         iLevelCells[x, y] = new GridCell(null);
                     }
-                    else if (line.Substring((int)x, 1) == "1")
+                    else if (x < line.Length && line.Substring((int)x, 1) == "1")
                     {
                         iLevelCells[x, y] = new GridCell(null);
                         iStartPosition.X = CalculateScreenCoordX(x);
@@ -542,6 +542,7 @@ namespace RubbleTrouble.Levels
 
             renderTexture.GetData<Color>(textureData);
             returnTexture.SetData<Color>(textureData);
+            renderTarget.Dispose();
 
             return returnTexture;
         }

@@ -219,9 +219,9 @@ namespace RubbleTrouble.Graphics
 
             } // for (uint i = y; i < maxY; i++) 
 
-            for (uint i = y; i > minY; i--)
+            for (int i = (int)y; i >= minY; i--)
             {
-                gridObject = iLevel.GetCell(x, i).GridObject;
+                gridObject = iLevel.GetCell(x, (uint)i).GridObject;
                 if (gridObject != null)
                 {
                     if (gridObject.GravityEffect == false)
@@ -232,12 +232,12 @@ namespace RubbleTrouble.Graphics
                 AddGridObjectToList(ref gridObject, ref aAdjacentObjects); 
 
                 /// East of bomb
-                CheckEast(x, i, (uint)maxX, ref aAdjacentObjects);
+                CheckEast(x, (uint)i, (uint)maxX, ref aAdjacentObjects);
                 /// West of bomb
-                CheckWest(x, i, (uint)minX, ref aAdjacentObjects);
+                CheckWest(x, (uint)i, (uint)minX, ref aAdjacentObjects);
 
 
-            } // for (uint i = y; i > minY; i--) 
+            } // for (int i = (int)y; i >= minY; i--) 
 
             return aAdjacentObjects.Count() > 0;
         }
@@ -289,9 +289,9 @@ namespace RubbleTrouble.Graphics
 
         private void CheckWest(uint aX, uint aY, uint aLoopTerminator, ref List<GridObject> aList)
         {
-            for (uint i = aX; i > 0; i--)
+            for (int i = (int)aX; i >= (int)aLoopTerminator; i--)
             {
-                GridObject gridObject = iLevel.GetCell(i, aY).GridObject;
+                GridObject gridObject = iLevel.GetCell((uint)i, aY).GridObject;
                 if (gridObject != null)
                 {
                     if (gridObject.GravityEffect == false)

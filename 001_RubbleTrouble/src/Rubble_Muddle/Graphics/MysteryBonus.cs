@@ -148,7 +148,7 @@ namespace RubbleTrouble.Graphics
 
         public override bool IsTheSameTypeAs(GridObject aObject)
         {
-            return aObject is BonusDynamite;
+            return aObject is MysteryBonus;
         }
 
         protected override void DefineVelocityAndGravity()

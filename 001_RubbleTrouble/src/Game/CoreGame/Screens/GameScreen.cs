@@ -903,6 +903,12 @@ namespace RubbleTrouble.Screens
         /// <returns>Returns a texture with the level drawn upon it</returns>
         private Texture2D CreatePausedImage(GameTime aGameTime)
         {
+            // Release the previous paused image
+            if (iPausedImage != null)
+            {
+                iPausedImage.Dispose();
+            }
+
             // Retrieve the appropriate dimensions from the graphics device.
             PresentationParameters lPrepParams = iGSO.Graphics.GraphicsDevice.PresentationParameters;
             int lTargetWidth = lPrepParams.BackBufferWidth;
@@ -934,6 +940,7 @@ namespace RubbleTrouble.Screens
             // Get the pixels in the rendered screen
             Color[] lPixels = new Color[lRenderedScreen.Width * lRenderedScreen.Height];
             lRenderedScreen.GetData<Color>(lPixels);
+            renderTarget.Dispose();
 
             // Darken the image
             int lCurrentPixel = 0;

@@ -72,7 +72,7 @@ namespace RubbleTrouble.Graphics
         /// <returns></returns>
         public override bool IsTheSameTypeAs(GridObject aObject)
         {
-            return (aObject is CentrePlatform);
+            return (aObject is TopUpPlatform);
         }
     }
 }

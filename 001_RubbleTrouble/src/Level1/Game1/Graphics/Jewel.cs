@@ -39,6 +39,7 @@ namespace RubbleTrouble.Graphics
             lTextureLibrary.GetRectangle("SpriteSheet", "sparkle3", out lPosition2);
             lTextureLibrary.GetRectangle("SpriteSheet", "sparkle4", out lPosition3);
             lTextureLibrary.GetRectangle("SpriteSheet", "sparkle5", out lPosition4);
+            lSparkleList.Add(lTexturePosition);
             lSparkleList.Add(lPosition1);
             lSparkleList.Add(lPosition2);
             lSparkleList.Add(lPosition3);

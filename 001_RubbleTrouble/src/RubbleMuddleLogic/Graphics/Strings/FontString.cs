@@ -133,7 +133,17 @@ namespace RubbleTrouble.Graphics.Strings
         public string Text
         {
             get { return iText; }
-            set { iText = value; }
+            set
+            {
+                // a centred origin stays centred on the new text
+                bool lCentred = (iOrigin == iMeasurementPixels / 2);
+                iText = value;
+                iMeasurementPixels = iFont.MeasureString(value);
+                if (lCentred)
+                {
+                    iOrigin = iMeasurementPixels / 2;
+                }
+            }
         }
         #endregion
 

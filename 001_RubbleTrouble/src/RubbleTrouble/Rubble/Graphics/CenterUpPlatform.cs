@@ -35,7 +35,7 @@ namespace RubbleTrouble.Graphics
 
         public override Boolean IsTheSameTypeAs(GridObject aObject)
         {
-            return (aObject is CentrePlatform);
+            return (aObject is CenterUpPlatform);
         }
 
     }

@@ -155,8 +155,8 @@ namespace RubbleTrouble.Graphics
 			float lSmallestDistanceToDestination = lDistanceToMove.Length(); 
 			TimeSpan lTimeSinceMoveStarted = PlayerTime.GetInstance().ElapsedTime - iMovementStartTime; 
 			float lTimeSinceMoveStartedSecs = (float)lTimeSinceMoveStarted.TotalMilliseconds/1000;   
-			iVelocity += aAcceleration * (lTimeSinceMoveStartedSecs);       //Doing the axe calc again
-			float lMetresToMove = iVelocity * lTimeSinceMoveStartedSecs;    //Metres = (metres/second)*seconds
+			float lVelocity = iVelocity + aAcceleration * (lTimeSinceMoveStartedSecs);       //Doing the axe calc again
+			float lMetresToMove = lVelocity * lTimeSinceMoveStartedSecs;    //Metres = (metres/second)*seconds
 			UInt32 lPixelsForXMove = (UInt32)(lMetresToMove / aMetresPerPixel);
 
 			lDistanceToMove.Normalize();

@@ -27,7 +27,7 @@ namespace RubbleTrouble.Graphics.GridObjectStates
             GridObject tObject = iLevel.GetCell(aCurrentX, aCurrentY).GridObject;
             if (tObject != iObject)
             {
-                iLevel.GetCell(aCurrentX, aCurrentY).GridObject = tObject;
+                iLevel.GetCell(aCurrentX, aCurrentY).GridObject = iObject;
             }
 
             // monitor for the object to drop vertically - will calculate the distance

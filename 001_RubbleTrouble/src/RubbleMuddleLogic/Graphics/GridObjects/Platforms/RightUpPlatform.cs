@@ -48,7 +48,7 @@ namespace RubbleTrouble.Graphics
 
         public override bool IsTheSameTypeAs(GridObject aObject)
         {
-            return (aObject is CentrePlatform);
+            return (aObject is RightUpPlatform);
         }
 
         public override void PlayLandedSoundFX()

@@ -238,7 +238,7 @@ namespace RubbleTrouble.Levels
         public void AddScore(uint aScore)
         {
             iScore += aScore;
-            iDisplayScoreSteps = (iScore - iDisplayScore) / 10;
+            iDisplayScoreSteps = Math.Max(1u, (iScore - iDisplayScore) / 10);
         }
 
         public void AddObjectsCleared(uint aNumOfObjects)
@@ -291,7 +291,7 @@ namespace RubbleTrouble.Levels
             {
                 lNumBonusesAwarded = iBonusScoreTotal / cBonusScore;
                 iBonuses += lNumBonusesAwarded;
-                iBonusScoreTotal = 0;
+                iBonusScoreTotal -= lNumBonusesAwarded * cBonusScore;
             }
 
             if (aScorePerObject >= cBonusBombScore)
@@ -433,6 +433,7 @@ namespace RubbleTrouble.Levels
                     }
                     catch
                     {
+                        lLoaded = false;
                     }
                     finally
                     {

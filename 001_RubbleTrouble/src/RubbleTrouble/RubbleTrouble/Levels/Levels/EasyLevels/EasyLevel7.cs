@@ -13,7 +13,7 @@ namespace RubbleTrouble.Levels
 
         protected override LevelType DefineLevelData()
         {
-            String lName = "`Easy Level 7";
+            String lName = "Easy Level 7";
             String lBackgroundTexture = "Backgrounds\\cave4";
             LevelStyleType lStyle = LevelStyleType.CLEAR_THE_RUBBLE;
             LevelObjectiveType lObjective = LevelObjectiveType.CLEAR_THE_SCREEN;
