@@ -349,8 +349,7 @@ namespace RubbleTrouble.Levels
                     right = false;
                 if (left && right)
                 {
-                    Random aRandom = iShakeLevel;
-                    uint select = (uint)aRandom.Next(2);
+                    uint select = (uint)iShakeLevel.Next(2);
                     left = (select == 0);
                     right = (select == 1);
                 }
