@@ -238,23 +238,23 @@ namespace SolveLin.Graphics
         }
         public void DumpModelInfo(string aFilename)
         {
-            StreamWriter out1 = new StreamWriter(aFilename);
+            StreamWriter writer = new StreamWriter(aFilename);
 
             try
             {
-                out1.WriteLine("BONE INFORMATION:");
+                writer.WriteLine("BONE INFORMATION:");
                 ModelBone rootBone = iModel.Root;
-                WriteBoneStructure(rootBone,0,out1);
-                out1.WriteLine(); out1.WriteLine();
-                out1.WriteLine("MODEL MESH:");
+                WriteBoneStructure(rootBone,0,writer);
+                writer.WriteLine(); writer.WriteLine();
+                writer.WriteLine("MODEL MESH:");
                 foreach (ModelMesh mesh in iModel.Meshes)
                 {
-                    WriteModelMesh(iModel.Meshes.IndexOf(mesh), mesh, out1);
+                    WriteModelMesh(iModel.Meshes.IndexOf(mesh), mesh, writer);
                 }
             }
             finally
             {
-                out1.Close();
+                writer.Close();
             }
         }
 

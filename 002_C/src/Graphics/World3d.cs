@@ -111,9 +111,9 @@ namespace SolveLin.Graphics
         }
         public float GetHeightAt(Vector3 aPosition, float aMaxDistanceToCheck)
         {
-            Vector3 up = new Vector3(0, -1, 0);
+            Vector3 down = new Vector3(0, -1, 0);
             float res = 0.0f;
-            float? dist = this.GetTerrainDistance(aPosition, up, aMaxDistanceToCheck);
+            float? dist = this.GetTerrainDistance(aPosition, down, aMaxDistanceToCheck);
             if (dist != null)
             {
                 res = aPosition.Y - dist.Value;
@@ -163,7 +163,7 @@ namespace SolveLin.Graphics
                                 else
                                 {
                                     // Closest hit so far:
-                                    result = Math.Min((float)result, (float)distance);
+                                    result = Math.Min((float)result, distance);
                                 }
                             }
                         }
@@ -274,15 +274,15 @@ namespace SolveLin.Graphics
                     p2 = verts[index + 1];
                     p3 = verts[index + 2];
 
-                    foreach (BoundingSphere ss in aSprite.Model.CollisionSpheres)
+                    foreach (BoundingSphere collisionSphere in aSprite.Model.CollisionSpheres)
                     {
-                        Vector3 closestPoint = Intersection.ClosestPtPointTriangle(ss.Center, p1, p2, p3);
+                        Vector3 closestPoint = Intersection.ClosestPtPointTriangle(collisionSphere.Center, p1, p2, p3);
 
-                        if (ss.Contains(closestPoint) == ContainmentType.Contains)
+                        if (collisionSphere.Contains(closestPoint) == ContainmentType.Contains)
                         {
-                            BoundingSphere transform = new BoundingSphere(Vector3.Transform(aCurrentPosition, Matrix.Invert(spriteWM)), ss.Radius);
-                            Vector3 vec = closestPoint - transform.Center;
-                            float depth = transform.Radius - vec.Length();
+                            BoundingSphere transformedSphere = new BoundingSphere(Vector3.Transform(aCurrentPosition, Matrix.Invert(spriteWM)), collisionSphere.Radius);
+                            Vector3 vec = closestPoint - transformedSphere.Center;
+                            float depth = transformedSphere.Radius - vec.Length();
 
                             if (Math.Abs(depth) > Math.Abs(aImpactDepth))
                             {

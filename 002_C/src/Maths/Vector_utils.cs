@@ -38,9 +38,9 @@ namespace SolveLin.Maths
         public static Vector3 GetTriangleNormal(Vector3 aPoint1, Vector3 aPoint2, Vector3 aPoint3)
         {
             Vector3 result;
-            Vector3 a1 = aPoint2 - aPoint1;
-            Vector3 a2 = aPoint3 - aPoint1;
-            result = Vector3.Cross(a1, a2);
+            Vector3 edge1 = aPoint2 - aPoint1;
+            Vector3 edge2 = aPoint3 - aPoint1;
+            result = Vector3.Cross(edge1, edge2);
             result.Normalize();
 
             return result;

@@ -30,9 +30,9 @@ namespace SolveLin.ScreenContol
 
         public ScreenView GetScreenView(int aEvent)
         {
-            ScreenView aScreen = null;
-            iEventTransitionList.TryGetValue(aEvent, out aScreen);
-            return aScreen;
+            ScreenView lScreen = null;
+            iEventTransitionList.TryGetValue(aEvent, out lScreen);
+            return lScreen;
         }
 
         public void AddScreenView(int aEvent, ScreenView aScreenView)
