@@ -17,14 +17,14 @@ namespace RubbleTrouble.Levels
             String lBackgroundTexture = "Backgrounds\\cave7";
             LevelStyleType lStyle = LevelStyleType.CLEAR_THE_RUBBLE;
             LevelObjectiveType lObjective = LevelObjectiveType.CLEAR_THE_SCREEN;
-            UInt32 lGoldNuggetRequired = 51;
-            UInt32 lTimeForGoldNuggetBonus = 50;
-            UInt32 lTimeForSilverNuggetBonus = 35;
-            UInt32 lTimeLimit = 200;
-            String lRockSizeDefinitionsForLevel = "GGGGIPDRRREEE";
-            UInt32 lNumberOfPixelsPerSquareX = 15; 
-            UInt32 lNumberOfPixelsPerSquareY = 15;
-            UInt32 lMetresPerPixel = 25;
+            UInt32 lSecondsForLevel = 51;
+            UInt32 lNumberOfRocks = 50;
+            UInt32 lNumberToClear = 35;
+            UInt32 lMillisecondDelay = 200;
+            String lRandomObjects = "GGGGIPDRRREEE";
+            UInt32 lNumberOfDynamiteSticks = 15; 
+            UInt32 lNumberOfBags = 15;
+            UInt32 lNumberOfPickups = 25;
             String[] lLevelData = new String[]
                                         {
                                             "{=============}", // 0
@@ -43,9 +43,9 @@ namespace RubbleTrouble.Levels
                                             "L=============/"  // 13
 
                                         };
-            return new LevelType(lName, lBackgroundTexture, lStyle, lObjective, lGoldNuggetRequired, lTimeForGoldNuggetBonus,
-                lTimeForSilverNuggetBonus, lTimeLimit, lRockSizeDefinitionsForLevel, lNumberOfPixelsPerSquareX, lNumberOfPixelsPerSquareY,
-                lMetresPerPixel, lLevelData);
+            return new LevelType(lName, lBackgroundTexture, lStyle, lObjective, lSecondsForLevel, lNumberOfRocks,
+                lNumberToClear, lMillisecondDelay, lRandomObjects, lNumberOfDynamiteSticks, lNumberOfBags,
+                lNumberOfPickups, lLevelData);
         }
     }
 }

@@ -19,32 +19,32 @@ namespace RubbleTrouble.Levels
         protected override LevelType DefineLevelData()
         {
             string lLevelName = "Demo";
-            uint lLevelStyle = (uint)LevelStyleType.DEMO;
-            uint lLevelObjective = (uint)LevelObjectiveType.CLEAR_THE_SCREEN;
-            uint lBaseScore = 10;
-            uint lMaxPoints = 100;
-            uint lTimeToComplete = 0;
-            uint lSpin = 0;
-            string lInitialBagPositions = "GDRE";
-            uint lNumBags = 0;
-            uint lNumDynamites = 0;
-            uint lNumPickups = 0;
+            LevelStyleType lLevelStyle = LevelStyleType.DEMO;
+            LevelObjectiveType lLevelObjective = LevelObjectiveType.CLEAR_THE_SCREEN;
+            uint lSecondsForLevel = 10;
+            uint lNumberOfRocks = 100;
+            uint lNumberToClear = 0;
+            uint lMillisecondDelay = 0;
+            string lRandomObjects = "GDRE";
+            uint lNumberOfDynamiteSticks = 0;
+            uint lNumberOfBags = 0;
+            uint lNumberOfPickups = 0;
             string[] lLevelData = new string[]{"XXXXXXXXXXXXXXXXXXXXXXX",
                                               ".......................",
                                               ".......................",
                                               "......................."};
             return new LevelType(  lLevelName,
                                    null,
-                                   (LevelStyleType)lLevelStyle,
-                                   (LevelObjectiveType)lLevelObjective,
-                                   lBaseScore,
-                                   lMaxPoints,
-                                   lTimeToComplete,
-                                   lSpin,
-                                   lInitialBagPositions,
-                                   lNumBags,
-                                   lNumDynamites,
-                                   lNumPickups,
+                                   lLevelStyle,
+                                   lLevelObjective,
+                                   lSecondsForLevel,
+                                   lNumberOfRocks,
+                                   lNumberToClear,
+                                   lMillisecondDelay,
+                                   lRandomObjects,
+                                   lNumberOfDynamiteSticks,
+                                   lNumberOfBags,
+                                   lNumberOfPickups,
                                    lLevelData);
         }
     }

@@ -14,16 +14,16 @@ namespace RubbleTrouble.Levels
         {
             string tName = "Easy Level 1";
             string tImage = @"Backgrounds\cave1";
-            uint tType = (uint)LevelStyleType.CLEAR_THE_RUBBLE;
-            uint tObjective = (uint)LevelObjectiveType.CLEAR_THE_SCREEN;
-            uint tStartingDiamonds = 60;
-            uint tStartingMoney = 50;
-            uint tRequiredDiamonds = 35;
-            uint tTime = 200;
-            string packed = "DDDDDDEEEEIIIIIIIGSS";
-            uint tDynamiteChances = 15;
-            uint tPlatformChances = 15;
-            uint tMysteryChances = 25;
+            LevelStyleType tType = LevelStyleType.CLEAR_THE_RUBBLE;
+            LevelObjectiveType tObjective = LevelObjectiveType.CLEAR_THE_SCREEN;
+            uint tSecondsForLevel = 60;
+            uint tNumberOfRocks = 50;
+            uint tNumberToClear = 35;
+            uint tMillisecondDelay = 200;
+            string tRandomObjects = "DDDDDDEEEEIIIIIIIGSS";
+            uint tNumberOfDynamiteSticks = 15;
+            uint tNumberOfBags = 15;
+            uint tNumberOfPickups = 25;
 
             string[] tGridDefinition = new string[]{
                 "^....X....^",
@@ -37,9 +37,9 @@ namespace RubbleTrouble.Levels
                 "...|...|...",
                 "...L===/..Q"};
 
-            return new LevelType(tName, tImage, (LevelStyleType)tType, (LevelObjectiveType)tObjective,
-                tStartingDiamonds, tStartingMoney, tRequiredDiamonds, tTime,packed, tDynamiteChances
-                ,tPlatformChances,tMysteryChances,tGridDefinition);
+            return new LevelType(tName, tImage, tType, tObjective,
+                tSecondsForLevel, tNumberOfRocks, tNumberToClear, tMillisecondDelay,tRandomObjects, tNumberOfDynamiteSticks
+                ,tNumberOfBags,tNumberOfPickups,tGridDefinition);
         }
     }
 }

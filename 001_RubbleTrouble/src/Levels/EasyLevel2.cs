@@ -18,16 +18,16 @@ namespace RubbleTrouble.Levels
         {
             string levelName = "Easy Level 2";
             string imageName = "Backgrounds\\cave6";
-            uint levelStyle = 1;
-            uint levelObjective = 0;
-            uint normalScore = 100;
-            uint goodScore = 100;
-            uint superbScore = 80;
-            uint negativePointsLimit = 50;
-            string letters = "DREGM";
-            uint minimumWordLength = 10;
-            uint maximumWordLength = 10;
-            uint bonusPercentageChance = 5;
+            LevelStyleType levelStyle = LevelStyleType.ROCKFALL;
+            LevelObjectiveType levelObjective = LevelObjectiveType.CLEAR_THE_SCREEN;
+            uint secondsForLevel = 100;
+            uint numberOfRocks = 100;
+            uint numberToClear = 80;
+            uint millisecondDelay = 50;
+            string randomObjects = "DREGM";
+            uint numberOfDynamiteSticks = 10;
+            uint numberOfBags = 10;
+            uint numberOfPickups = 5;
             string[] startTable = new string[]
             {
 	            "..XX..XX...XX..",
@@ -44,16 +44,16 @@ namespace RubbleTrouble.Levels
 
             return new LevelType(levelName,
                     imageName,
-                    (LevelStyleType)levelStyle,
-                    (LevelObjectiveType)levelObjective,
-                    normalScore,
-                    goodScore,
-                    superbScore,
-                    negativePointsLimit,
-                    letters,
-                    minimumWordLength,
-                    maximumWordLength,
-                    bonusPercentageChance,
+                    levelStyle,
+                    levelObjective,
+                    secondsForLevel,
+                    numberOfRocks,
+                    numberToClear,
+                    millisecondDelay,
+                    randomObjects,
+                    numberOfDynamiteSticks,
+                    numberOfBags,
+                    numberOfPickups,
                     startTable);
         }
     }

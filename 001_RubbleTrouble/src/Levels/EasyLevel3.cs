@@ -18,16 +18,16 @@ namespace RubbleTrouble.Levels
         {
             string levelName = "Easy Level 3";
             string imageName = "Backgrounds\\cave5";
-            uint levelStyle = 1;
-            uint levelObjective = 0;
-            uint normalScore = 80;
-            uint goodScore = 90;
-            uint superbScore = 70;
-            uint negativePointsLimit = 100;
-            string letters = "MMRREEESI";
-            uint minimumWordLength = 10;
-            uint maximumWordLength = 10;
-            uint bonusPercentageChance = 5;
+            LevelStyleType levelStyle = LevelStyleType.ROCKFALL;
+            LevelObjectiveType levelObjective = LevelObjectiveType.CLEAR_THE_SCREEN;
+            uint secondsForLevel = 80;
+            uint numberOfRocks = 90;
+            uint numberToClear = 70;
+            uint millisecondDelay = 100;
+            string randomObjects = "MMRREEESI";
+            uint numberOfDynamiteSticks = 10;
+            uint numberOfBags = 10;
+            uint numberOfPickups = 5;
             string[] startTable = new string[]
             {
 	            "^XXX^....XX....^XXX^",
@@ -45,16 +45,16 @@ namespace RubbleTrouble.Levels
 
             return new LevelType(levelName,
                     imageName,
-                    (LevelStyleType)levelStyle,
-                    (LevelObjectiveType)levelObjective,
-                    normalScore,
-                    goodScore,
-                    superbScore,
-                    negativePointsLimit,
-                    letters,
-                    minimumWordLength,
-                    maximumWordLength,
-                    bonusPercentageChance,
+                    levelStyle,
+                    levelObjective,
+                    secondsForLevel,
+                    numberOfRocks,
+                    numberToClear,
+                    millisecondDelay,
+                    randomObjects,
+                    numberOfDynamiteSticks,
+                    numberOfBags,
+                    numberOfPickups,
                     startTable);
         }
     }

@@ -18,16 +18,16 @@ namespace RubbleTrouble.Levels
         {
             string lLevelName = "Easy Level 4";
             string lBackground = @"Backgrounds\cave8";
-            uint lLevelStyle = (uint)LevelStyleType.CLEAR_THE_RUBBLE;
-            uint lLevelObjective = (uint)LevelObjectiveType.CLEAR_THE_SCREEN;
-            uint lBaseScore = 110;
-            uint lMaxPoints = 250;
-            uint lTimeToComplete = 220;
-            uint lSpin = 150;
-            string lInitialBagPositions = "REGIIII";
-            uint lNumBags = 5;
-            uint lNumDynamites = 5;
-            uint lNumPickups = 5;
+            LevelStyleType lLevelStyle = LevelStyleType.CLEAR_THE_RUBBLE;
+            LevelObjectiveType lLevelObjective = LevelObjectiveType.CLEAR_THE_SCREEN;
+            uint lSecondsForLevel = 110;
+            uint lNumberOfRocks = 250;
+            uint lNumberToClear = 220;
+            uint lMillisecondDelay = 150;
+            string lRandomObjects = "REGIIII";
+            uint lNumberOfDynamiteSticks = 5;
+            uint lNumberOfBags = 5;
+            uint lNumberOfPickups = 5;
             string[] lLevelData = new string[]{".........XXX........",
                                               "....................",
                                               "....................",
@@ -41,16 +41,16 @@ namespace RubbleTrouble.Levels
                                               "[==================]"};
             return new LevelType(  lLevelName,
                                    lBackground,
-                                   (LevelStyleType)lLevelStyle,
-                                   (LevelObjectiveType)lLevelObjective,
-                                   lBaseScore,
-                                   lMaxPoints,
-                                   lTimeToComplete,
-                                   lSpin,
-                                   lInitialBagPositions,
-                                   lNumBags,
-                                   lNumDynamites,
-                                   lNumPickups,
+                                   lLevelStyle,
+                                   lLevelObjective,
+                                   lSecondsForLevel,
+                                   lNumberOfRocks,
+                                   lNumberToClear,
+                                   lMillisecondDelay,
+                                   lRandomObjects,
+                                   lNumberOfDynamiteSticks,
+                                   lNumberOfBags,
+                                   lNumberOfPickups,
                                    lLevelData);
         }
     }

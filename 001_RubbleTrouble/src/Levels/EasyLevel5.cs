@@ -24,16 +24,16 @@ namespace RubbleTrouble.Levels
         /// <returns></returns>
         protected override LevelType DefineLevelData()
         {
-            var lLevelData = new LevelType("Easy Level 5",               // Text name of level
+            return new LevelType("Easy Level 5",               // Text name of level
                                             "Backgrounds\\cave2",
                                              LevelStyleType.CLEAR_THE_RUBBLE,
                                              LevelObjectiveType.CLEAR_THE_SCREEN,
-                                             90,      // Percentage clear target
-                                             100,      // Time available
-                                             80,      // Bonus time 
-                                             0,       // Bonus percent
-                                             "DEEEGGGGIMMPRS",     // Level object percentages
-                                             5, 5, 5, // Bags, Dynamite, Swap
+                                             90,      // Seconds for level
+                                             100,      // Number of rocks
+                                             80,      // Number to clear
+                                             0,       // Millisecond delay
+                                             "DEEEGGGGIMMPRS",     // Random objects
+                                             5, 5, 5, // Dynamite, Bags, Pickups
                                             new string[]{
                                                         "XXXXXXXXXXXXXXXXXXXX",
                                                         "....................",
@@ -47,8 +47,6 @@ namespace RubbleTrouble.Levels
                                                         "...................Q",
                                                         "[==================]"
                                                     });
-
-            return lLevelData;
         }
     }
 }

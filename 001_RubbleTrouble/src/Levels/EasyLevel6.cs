@@ -17,14 +17,14 @@ namespace RubbleTrouble.Levels
             String lBackgroundTexture = "Backgrounds\\cave3";
             LevelStyleType lStyle = LevelStyleType.CLEAR_THE_RUBBLE;
             LevelObjectiveType lObjective = LevelObjectiveType.CLEAR_THE_SCREEN;
-            UInt32 lGoldNuggetRequired = 160;
-            UInt32 lTimeForGoldNuggetBonus = 200;
-            UInt32 lTimeForSilverNuggetBonus = 180;
-            UInt32 lTimeLimit = 0;
-            String lRockSizeDefinitionsForLevel = "DEGIMPRRRRRRRSSSS";
-            UInt32 lNumberOfPixelsPerSquareX = 5;
-            UInt32 lNumberOfPixelsPerSquareY = 5;
-            UInt32 lMetresPerPixel = 5;
+            UInt32 lSecondsForLevel = 160;
+            UInt32 lNumberOfRocks = 200;
+            UInt32 lNumberToClear = 180;
+            UInt32 lMillisecondDelay = 0;
+            String lRandomObjects = "DEGIMPRRRRRRRSSSS";
+            UInt32 lNumberOfDynamiteSticks = 5;
+            UInt32 lNumberOfBags = 5;
+            UInt32 lNumberOfPickups = 5;
             String[] lLevelData = new String[]
                                         {
                                             "X........X........X", // 0
@@ -39,9 +39,9 @@ namespace RubbleTrouble.Levels
                                             "|........1.......Q|", // 9
                                             "L=================/", // 10
                                         };
-            return new LevelType(lName, lBackgroundTexture, lStyle, lObjective, lGoldNuggetRequired, lTimeForGoldNuggetBonus,
-                lTimeForSilverNuggetBonus, lTimeLimit, lRockSizeDefinitionsForLevel, lNumberOfPixelsPerSquareX, lNumberOfPixelsPerSquareY,
-                lMetresPerPixel, lLevelData);
+            return new LevelType(lName, lBackgroundTexture, lStyle, lObjective, lSecondsForLevel, lNumberOfRocks,
+                lNumberToClear, lMillisecondDelay, lRandomObjects, lNumberOfDynamiteSticks, lNumberOfBags,
+                lNumberOfPickups, lLevelData);
         }
     }
 }

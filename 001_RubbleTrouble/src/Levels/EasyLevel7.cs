@@ -17,14 +17,14 @@ namespace RubbleTrouble.Levels
             String lBackgroundTexture = "Backgrounds\\cave4";
             LevelStyleType lStyle = LevelStyleType.CLEAR_THE_RUBBLE;
             LevelObjectiveType lObjective = LevelObjectiveType.CLEAR_THE_SCREEN;
-            UInt32 lGoldNuggetRequired = 150;
-            UInt32 lTimeForGoldNuggetBonus = 200;
-            UInt32 lTimeForSilverNuggetBonus = 180;
-            UInt32 lTimeLimit = 0;
-            String lRockSizeDefinitionsForLevel = "SRPMMMIGEEEEDDDDDDDDDD";
-            UInt32 lNumberOfPixelsPerSquareX = 2;
-            UInt32 lNumberOfPixelsPerSquareY = 2;
-            UInt32 lMetresPerPixel = 2;
+            UInt32 lSecondsForLevel = 150;
+            UInt32 lNumberOfRocks = 200;
+            UInt32 lNumberToClear = 180;
+            UInt32 lMillisecondDelay = 0;
+            String lRandomObjects = "SRPMMMIGEEEEDDDDDDDDDD";
+            UInt32 lNumberOfDynamiteSticks = 2;
+            UInt32 lNumberOfBags = 2;
+            UInt32 lNumberOfPickups = 2;
             String[] lLevelData = new String[]
                                         {
                                             "XXXXXXXXXXXXXXXXXXXX", // 0
@@ -39,9 +39,9 @@ namespace RubbleTrouble.Levels
                                             ".........1.........Q", // 9
                                             "[==================]", // 10
                                         };
-            return new LevelType(lName, lBackgroundTexture, lStyle, lObjective, lGoldNuggetRequired, lTimeForGoldNuggetBonus,
-                lTimeForSilverNuggetBonus, lTimeLimit, lRockSizeDefinitionsForLevel, lNumberOfPixelsPerSquareX, lNumberOfPixelsPerSquareY,
-                lMetresPerPixel, lLevelData);
+            return new LevelType(lName, lBackgroundTexture, lStyle, lObjective, lSecondsForLevel, lNumberOfRocks,
+                lNumberToClear, lMillisecondDelay, lRandomObjects, lNumberOfDynamiteSticks, lNumberOfBags,
+                lNumberOfPickups, lLevelData);
         }
     }
 }

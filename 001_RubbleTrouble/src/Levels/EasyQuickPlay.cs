@@ -14,16 +14,16 @@ namespace RubbleTrouble.Levels
         {
             string lLevelName = "Level 1";
             string lBackground = "Backgrounds\\cave3";
-            int lStyle = (int)LevelStyleType.CLEAR_THE_RUBBLE;
-            int lObjective = (int)LevelObjectiveType.CLEAR_THE_SCREEN;
+            LevelStyleType lStyle = LevelStyleType.CLEAR_THE_RUBBLE;
+            LevelObjectiveType lObjective = LevelObjectiveType.CLEAR_THE_SCREEN;
             uint lMaxSeconds = 130;
-            uint lPointsValue = 500;
-            uint lBonusPointsValue = 430;
-            uint lTimeLeft = 0;
+            uint lNumberOfRocks = 500;
+            uint lNumberToClear = 430;
+            uint lMillisecondDelay = 0;
             string lObjects = "DDDDDDEEERRRRRRRRGGSS";
-            uint lSquaresX = 2;
-            uint lSquaresY = 2;
+            uint lNumberOfDynamiteSticks = 2;
             uint lNumberOfBags = 2;
+            uint lNumberOfPickups = 2;
             string[] lGridObjects ={"XXXXXXXXXXXXXXXXXXXX",
                                     "....................",
                                     "....................",
@@ -39,16 +39,16 @@ namespace RubbleTrouble.Levels
 
             return new LevelType(lLevelName,
                                  lBackground,
-                                 (LevelStyleType)lStyle,
-                                 (LevelObjectiveType)lObjective,
+                                 lStyle,
+                                 lObjective,
                                  lMaxSeconds,
-                                 lPointsValue,
-                                 lBonusPointsValue,
-                                 lTimeLeft,
+                                 lNumberOfRocks,
+                                 lNumberToClear,
+                                 lMillisecondDelay,
                                  lObjects,
-                                 lSquaresX,
-                                 lSquaresY,
+                                 lNumberOfDynamiteSticks,
                                  lNumberOfBags,
+                                 lNumberOfPickups,
                                  lGridObjects);
        }
     }

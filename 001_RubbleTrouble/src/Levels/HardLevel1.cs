@@ -14,16 +14,16 @@ namespace RubbleTrouble.Levels
         {
             string lLevelName = "Hard Level 1";
             string lBackground = "Backgrounds\\cave8";
-            int lStyle = (int)LevelStyleType.CLEAR_THE_RUBBLE;
-            int lObjective = (int)LevelObjectiveType.CLEAR_THE_SCREEN;
+            LevelStyleType lStyle = LevelStyleType.CLEAR_THE_RUBBLE;
+            LevelObjectiveType lObjective = LevelObjectiveType.CLEAR_THE_SCREEN;
             uint lMaxSeconds = 150;
-            uint lPointsValue = 170;
-            uint lBonusPointsValue = 160;
-            uint lTimeLeft = 50;
+            uint lNumberOfRocks = 170;
+            uint lNumberToClear = 160;
+            uint lMillisecondDelay = 50;
             string lObjects = "DDDDERGIMSSSSP";
-            uint lSquaresX = 5;
-            uint lSquaresY = 5;
+            uint lNumberOfDynamiteSticks = 5;
             uint lNumberOfBags = 5;
+            uint lNumberOfPickups = 5;
 
             string[] lGridObjects ={"........^X^.........",
                                     ".......{/.L}........",
@@ -39,16 +39,16 @@ namespace RubbleTrouble.Levels
 
             return new LevelType(lLevelName,
                                  lBackground,
-                                 (LevelStyleType) lStyle,
-                                 (LevelObjectiveType) lObjective,
+                                 lStyle,
+                                 lObjective,
                                  lMaxSeconds,
-                                 lPointsValue,
-                                 lBonusPointsValue,
-                                 lTimeLeft,
+                                 lNumberOfRocks,
+                                 lNumberToClear,
+                                 lMillisecondDelay,
                                  lObjects,
-                                 lSquaresX,
-                                 lSquaresY,
+                                 lNumberOfDynamiteSticks,
                                  lNumberOfBags,
+                                 lNumberOfPickups,
                                  lGridObjects);
        }
     }

@@ -9,19 +9,17 @@ namespace RubbleTrouble.Levels
             : base(null, null, aFont) { }
         protected override LevelType DefineLevelData()
         {
-            #region new lines
             string lName = "Demo";
             LevelStyleType lStyleType = LevelStyleType.DEMO;
             LevelObjectiveType lObjectiveType = LevelObjectiveType.CLEAR_JEWELS;
-            uint lObjectiveTarget = 20;
-            uint lTimeLimit = 1000;
-            uint lPointsRequired = 0;
-            uint lNumberOfTurns = 0;
-            uint lHints = 0;
-            string lGridChars = "DDDDDDEGIMPRS";
-            uint lc1Alternatives = 0;
-            uint lc2Alternatives = 0;
-            uint lc3Alternatives = 0;
+            uint lSecondsForLevel = 20;
+            uint lNumberOfRocks = 1000;
+            uint lNumberToClear = 0;
+            uint lMillisecondDelay = 0;
+            uint lNumberOfDynamiteSticks = 0;
+            string lRandomObjects = "DDDDDDEGIMPRS";
+            uint lNumberOfBags = 0;
+            uint lNumberOfPickups = 0;
             string[] lConstructionGridChars = new string[16];
             lConstructionGridChars[0]  = ".X..................X.";
             lConstructionGridChars[1]  = "......................";
@@ -39,10 +37,9 @@ namespace RubbleTrouble.Levels
             lConstructionGridChars[13] = "......................";
             lConstructionGridChars[14] = "......................";
             lConstructionGridChars[15] = "......................";
-            return new LevelType(lName, null, lStyleType, lObjectiveType, lObjectiveTarget,
-            lTimeLimit, lPointsRequired, lNumberOfTurns, lGridChars, lHints, lc1Alternatives,
-            lc2Alternatives, lConstructionGridChars);
-            #endregion
+            return new LevelType(lName, null, lStyleType, lObjectiveType, lSecondsForLevel,
+            lNumberOfRocks, lNumberToClear, lMillisecondDelay, lRandomObjects, lNumberOfDynamiteSticks, lNumberOfBags,
+            lNumberOfPickups, lConstructionGridChars);
         }
     }
 }

@@ -10,19 +10,17 @@ namespace RubbleTrouble.Levels
 
         protected override LevelType DefineLevelData()
         {
-            #region new lines
             string lName = "Demo";
             LevelStyleType lStyleType = LevelStyleType.DEMO;
             LevelObjectiveType lObjectiveType = LevelObjectiveType.CLEAR_JEWELS;
-            uint lObjectiveTarget = 20;
-            uint lTimeLimit = 50;
-            uint lPointsRequired = 0;
-            uint lNumberOfTurns = 200;
-            uint lHints = 0;
-            string lGridChars = "D";
-            uint lc1Alternatives = 0;
-            uint lc2Alternatives = 0;
-            uint lc3Alternatives = 0;
+            uint lSecondsForLevel = 20;
+            uint lNumberOfRocks = 50;
+            uint lNumberToClear = 0;
+            uint lMillisecondDelay = 200;
+            uint lNumberOfDynamiteSticks = 0;
+            string lRandomObjects = "D";
+            uint lNumberOfBags = 0;
+            uint lNumberOfPickups = 0;
             string[] lConstructionGridChars = new string[18];
             lConstructionGridChars[0] = "...................X...";
             lConstructionGridChars[1] = ".......................";
@@ -42,10 +40,9 @@ namespace RubbleTrouble.Levels
             lConstructionGridChars[15] = ".......................";
             lConstructionGridChars[16] = ".......................";
             lConstructionGridChars[17] = ".......................";
-            return new LevelType(lName, null, lStyleType, lObjectiveType, lObjectiveTarget,
-            lTimeLimit, lPointsRequired, lNumberOfTurns, lGridChars, lHints, lc1Alternatives,
-            lc2Alternatives, lConstructionGridChars);
-            #endregion
+            return new LevelType(lName, null, lStyleType, lObjectiveType, lSecondsForLevel,
+            lNumberOfRocks, lNumberToClear, lMillisecondDelay, lRandomObjects, lNumberOfDynamiteSticks, lNumberOfBags,
+            lNumberOfPickups, lConstructionGridChars);
         }
     }
 }

@@ -22,16 +22,16 @@ namespace RubbleTrouble.Levels
         {
             string lLevelName = "Level 1";
             string lBackground = @"Backgrounds\cave1";
-            uint lLevelStyle = (uint)LevelStyleType.CLEAR_THE_RUBBLE;
-            uint lLevelObjective = (uint)LevelObjectiveType.CLEAR_THE_SCREEN;
-            uint lBaseScore = 200;
-            uint lMaxPoints = 0;
-            uint lTimeToComplete = 0;
-            uint lSpin = 200;
-            string lInitialBagPositions = "DDDDDDEEEEIIIIIIIGSS";
-            uint lNumBags = 2;
-            uint lNumDynamites = 3;
-            uint lNumPickups = 4;
+            LevelStyleType lLevelStyle = LevelStyleType.CLEAR_THE_RUBBLE;
+            LevelObjectiveType lLevelObjective = LevelObjectiveType.CLEAR_THE_SCREEN;
+            uint lSecondsForLevel = 200;
+            uint lNumberOfRocks = 0;
+            uint lNumberToClear = 0;
+            uint lMillisecondDelay = 200;
+            string lRandomObjects = "DDDDDDEEEEIIIIIIIGSS";
+            uint lNumberOfDynamiteSticks = 2;
+            uint lNumberOfBags = 3;
+            uint lNumberOfPickups = 4;
             string[] lLevelData = new string[]{"[==================]",
                                               "|..................|",
                                               "|.^.^I^.^ [========|",
@@ -44,16 +44,16 @@ namespace RubbleTrouble.Levels
                                               "L==================Q"};
             return new LevelType(  lLevelName,
                                    lBackground,
-                                   (LevelStyleType)lLevelStyle,
-                                   (LevelObjectiveType)lLevelObjective,
-                                   lBaseScore,
-                                   lMaxPoints,
-                                   lTimeToComplete,
-                                   lSpin,
-                                   lInitialBagPositions,
-                                   lNumBags,
-                                   lNumDynamites,
-                                   lNumPickups,
+                                   lLevelStyle,
+                                   lLevelObjective,
+                                   lSecondsForLevel,
+                                   lNumberOfRocks,
+                                   lNumberToClear,
+                                   lMillisecondDelay,
+                                   lRandomObjects,
+                                   lNumberOfDynamiteSticks,
+                                   lNumberOfBags,
+                                   lNumberOfPickups,
                                    lLevelData);
         }
     }

@@ -18,16 +18,16 @@ namespace RubbleTrouble.Levels
         {
             string levelName = "Medium Level 1";
             string imageName = "Backgrounds\\cave7";
-            uint levelStyle = 1;
-            uint levelObjective = 0;
-            uint normalScore = 160;
-            uint goodScore = 300;
-            uint superbScore = 260;
-            uint negativePointsLimit = 0;
-            string letters = "DDMMGPI";
-            uint minimumWordLength = 2;
-            uint maximumWordLength = 2;
-            uint bonusPercentageChance = 10;
+            LevelStyleType levelStyle = LevelStyleType.ROCKFALL;
+            LevelObjectiveType levelObjective = LevelObjectiveType.CLEAR_THE_SCREEN;
+            uint secondsForLevel = 160;
+            uint numberOfRocks = 300;
+            uint numberToClear = 260;
+            uint millisecondDelay = 0;
+            string randomObjects = "DDMMGPI";
+            uint numberOfDynamiteSticks = 2;
+            uint numberOfBags = 2;
+            uint numberOfPickups = 10;
             string[] startTable = new string[]
             {
 	            "^XXXXXXXXXXXXXXXXXXX^",
@@ -45,16 +45,16 @@ namespace RubbleTrouble.Levels
 
             return new LevelType(levelName,
                     imageName,
-                    (LevelStyleType)levelStyle,
-                    (LevelObjectiveType)levelObjective,
-                    normalScore,
-                    goodScore,
-                    superbScore,
-                    negativePointsLimit,
-                    letters,
-                    minimumWordLength,
-                    maximumWordLength,
-                    bonusPercentageChance,
+                    levelStyle,
+                    levelObjective,
+                    secondsForLevel,
+                    numberOfRocks,
+                    numberToClear,
+                    millisecondDelay,
+                    randomObjects,
+                    numberOfDynamiteSticks,
+                    numberOfBags,
+                    numberOfPickups,
                     startTable);
         }
     }

@@ -22,16 +22,16 @@ namespace RubbleTrouble.Levels
         {
             string lLevelName = "Medium Level 2";
             string lBackground = @"Backgrounds\cave1";
-            uint lLevelStyle = (uint)LevelStyleType.CLEAR_THE_RUBBLE;
-            uint lLevelObjective = (uint)LevelObjectiveType.CLEAR_THE_SCREEN;
-            uint lBaseScore = 100;
-            uint lMaxPoints = 200;
-            uint lTimeToComplete = 160;
-            uint lSpin = 0;
-            string lInitialBagPositions = "GGGMMDPPI";
-            uint lNumBags = 5;
-            uint lNumDynamites = 5;
-            uint lNumPickups = 10;
+            LevelStyleType lLevelStyle = LevelStyleType.CLEAR_THE_RUBBLE;
+            LevelObjectiveType lLevelObjective = LevelObjectiveType.CLEAR_THE_SCREEN;
+            uint lSecondsForLevel = 100;
+            uint lNumberOfRocks = 200;
+            uint lNumberToClear = 160;
+            uint lMillisecondDelay = 0;
+            string lRandomObjects = "GGGMMDPPI";
+            uint lNumberOfDynamiteSticks = 5;
+            uint lNumberOfBags = 5;
+            uint lNumberOfPickups = 10;
             string[] lLevelData = new string[]{"XXXXXXXX^...^XXXXXXXX",
                                               "........|...|........",
                                               "........|...|........",
@@ -47,16 +47,16 @@ namespace RubbleTrouble.Levels
                                               "[===================]"};
             return new LevelType(  lLevelName,
                                    lBackground,
-                                   (LevelStyleType)lLevelStyle,
-                                   (LevelObjectiveType)lLevelObjective,
-                                   lBaseScore,
-                                   lMaxPoints,
-                                   lTimeToComplete,
-                                   lSpin,
-                                   lInitialBagPositions,
-                                   lNumBags,
-                                   lNumDynamites,
-                                   lNumPickups,
+                                   lLevelStyle,
+                                   lLevelObjective,
+                                   lSecondsForLevel,
+                                   lNumberOfRocks,
+                                   lNumberToClear,
+                                   lMillisecondDelay,
+                                   lRandomObjects,
+                                   lNumberOfDynamiteSticks,
+                                   lNumberOfBags,
+                                   lNumberOfPickups,
                                    lLevelData);
         }
     }

@@ -24,16 +24,16 @@ namespace RubbleTrouble.Levels
         /// <returns></returns>
         protected override LevelType DefineLevelData()
         {
-            var lLevelData = new LevelType("Medium Level 3",               // Text name of level
+            return new LevelType("Medium Level 3",               // Text name of level
                                             "Backgrounds\\cave2",
                                              LevelStyleType.CLEAR_THE_RUBBLE,
                                              LevelObjectiveType.CLEAR_THE_SCREEN,
-                                             100,      // Percentage clear target
-                                             250,      // Time available
-                                             230,      // Bonus time 
-                                             0,       // Bonus percent
-                                             "PPPIIEEER",     // Level object percentages
-                                             5, 5, 10, // Bags, Dynamite, Swap
+                                             100,      // Seconds for level
+                                             250,      // Number of rocks
+                                             230,      // Number to clear
+                                             0,       // Millisecond delay
+                                             "PPPIIEEER",     // Random objects
+                                             5, 5, 10, // Dynamite, Bags, Pickups
                                             new string[]{
                                                         "XXXXXXX...XXXXXXX",
                                                         ".................",
@@ -47,8 +47,6 @@ namespace RubbleTrouble.Levels
                                                         "{/............QL}",
                                                         "L===============/"
                                                     });
-
-            return lLevelData;
         }
     }
 }

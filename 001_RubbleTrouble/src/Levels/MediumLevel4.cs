@@ -17,14 +17,14 @@ namespace RubbleTrouble.Levels
             String lBackgroundTexture = "Backgrounds\\cave3";
             LevelStyleType lStyle = LevelStyleType.CLEAR_THE_RUBBLE;
             LevelObjectiveType lObjective = LevelObjectiveType.CLEAR_THE_SCREEN;
-            UInt32 lGoldNuggetRequired = 140;
-            UInt32 lTimeForGoldNuggetBonus = 150;
-            UInt32 lTimeForSilverNuggetBonus = 130;
-            UInt32 lTimeLimit = 100;
-            String lRockSizeDefinitionsForLevel = "DREGGSMIIIP";
-            UInt32 lNumberOfPixelsPerSquareX = 5;
-            UInt32 lNumberOfPixelsPerSquareY = 5;
-            UInt32 lMetresPerPixel = 10;
+            UInt32 lSecondsForLevel = 140;
+            UInt32 lNumberOfRocks = 150;
+            UInt32 lNumberToClear = 130;
+            UInt32 lMillisecondDelay = 100;
+            String lRandomObjects = "DREGGSMIIIP";
+            UInt32 lNumberOfDynamiteSticks = 5;
+            UInt32 lNumberOfBags = 5;
+            UInt32 lNumberOfPickups = 10;
             String[] lLevelData = new String[]
                                         {
                                             "..XX..^..XX..^..XX..", // 0
@@ -40,9 +40,9 @@ namespace RubbleTrouble.Levels
                                             "......|......|......", // 10
                                             "......L======/.....Q", // 11
                                         };
-            return new LevelType(lName, lBackgroundTexture, lStyle, lObjective, lGoldNuggetRequired, lTimeForGoldNuggetBonus,
-                lTimeForSilverNuggetBonus, lTimeLimit, lRockSizeDefinitionsForLevel, lNumberOfPixelsPerSquareX, lNumberOfPixelsPerSquareY,
-                lMetresPerPixel, lLevelData);
+            return new LevelType(lName, lBackgroundTexture, lStyle, lObjective, lSecondsForLevel, lNumberOfRocks,
+                lNumberToClear, lMillisecondDelay, lRandomObjects, lNumberOfDynamiteSticks, lNumberOfBags,
+                lNumberOfPickups, lLevelData);
         }
     }
 }

@@ -17,14 +17,14 @@ namespace RubbleTrouble.Levels
             String lBackgroundTexture = "Backgrounds\\cave5";
             LevelStyleType lStyle = LevelStyleType.CLEAR_THE_RUBBLE;
             LevelObjectiveType lObjective = LevelObjectiveType.CLEAR_THE_SCREEN;
-            UInt32 lGoldNuggetRequired = 130;
-            UInt32 lTimeForGoldNuggetBonus = 200;
-            UInt32 lTimeForSilverNuggetBonus = 170;
-            UInt32 lTimeLimit = 50;
-            String lRockSizeDefinitionsForLevel = "DEEEERGIMSP";
-            UInt32 lNumberOfPixelsPerSquareX = 10;
-            UInt32 lNumberOfPixelsPerSquareY = 10;
-            UInt32 lMetresPerPixel = 10;
+            UInt32 lSecondsForLevel = 130;
+            UInt32 lNumberOfRocks = 200;
+            UInt32 lNumberToClear = 170;
+            UInt32 lMillisecondDelay = 50;
+            String lRandomObjects = "DEEEERGIMSP";
+            UInt32 lNumberOfDynamiteSticks = 10;
+            UInt32 lNumberOfBags = 10;
+            UInt32 lNumberOfPickups = 10;
             String[] lLevelData = new String[]
                                         {
                                             "XXXXXXXXXXXXXXXXXXXX", // 0
@@ -39,9 +39,9 @@ namespace RubbleTrouble.Levels
                                             " {/........L}......Q",   // 9
                                             "[/..........L======]"                                            
                                         };
-            return new LevelType(lName, lBackgroundTexture, lStyle, lObjective, lGoldNuggetRequired, lTimeForGoldNuggetBonus,
-                lTimeForSilverNuggetBonus, lTimeLimit, lRockSizeDefinitionsForLevel, lNumberOfPixelsPerSquareX, lNumberOfPixelsPerSquareY,
-                lMetresPerPixel, lLevelData);
+            return new LevelType(lName, lBackgroundTexture, lStyle, lObjective, lSecondsForLevel, lNumberOfRocks,
+                lNumberToClear, lMillisecondDelay, lRandomObjects, lNumberOfDynamiteSticks, lNumberOfBags,
+                lNumberOfPickups, lLevelData);
         }
     }
 }

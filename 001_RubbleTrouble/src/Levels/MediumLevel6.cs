@@ -22,23 +22,18 @@ namespace RubbleTrouble.Levels
         {
             string lName = "Medium Level 6";
             string lBackgroundImage = "Backgrounds\\cave6";
-            int lStyle = (int)Level.LevelStyleType.CLEAR_THE_RUBBLE;
-            int lObjective = (int)Level.LevelObjectiveType.CLEAR_JEWELS;
-            uint lTargetScore = 100;
-            uint lTimeLimit = 120;
-            uint lScorePerTreasure = 50;
-            uint i4StarTreasures = 10;
+            LevelStyleType lStyle = Level.LevelStyleType.CLEAR_THE_RUBBLE;
+            LevelObjectiveType lObjective = Level.LevelObjectiveType.CLEAR_JEWELS;
+            uint lSecondsForLevel = 100;
+            uint lNumberOfRocks = 120;
+            uint lNumberToClear = 50;
+            uint lMillisecondDelay = 10;
             
-            // add enough letters here to cover the number of treasures on the map (limited to 20)
-            // for each gate that is opened, add a letter to the list in the same place the number appears on the map
-            // so DEG                IIIIIIM M MSP
-            //     161 00000002 99999998 76543CDEF0
-            string lLettersToCollect = "DDERGIIIIIIMMMSP";
+            string lRandomObjects = "DDERGIIIIIIMMMSP";
 
-            // level results parameters
-            uint i5StarScore = 10;
-            uint i4StarScore = 10;
-            uint i3StarScore = 10;
+            uint lNumberOfDynamiteSticks = 10;
+            uint lNumberOfBags = 10;
+            uint lNumberOfPickups = 10;
 
             string[] lMapData = new string[] {
                 "^X" + "^X" + "^X" + "^X" + "^X" +  ".X" + "^X" + "^X" + "^X" + "^X",
@@ -54,9 +49,9 @@ namespace RubbleTrouble.Levels
                 "L=" + "~=" + "~=" + "~=" + "~=" + "~=" + "~=" + "~=" + "~=" + "/Q"
             };
 
-            return new LevelType( lName, lBackgroundImage, (LevelStyleType)lStyle, (LevelObjectiveType)lObjective,
-                lTargetScore, lTimeLimit, lScorePerTreasure, i4StarTreasures, lLettersToCollect,
-                i5StarScore, i4StarScore, i3StarScore, lMapData);
+            return new LevelType( lName, lBackgroundImage, lStyle, lObjective,
+                lSecondsForLevel, lNumberOfRocks, lNumberToClear, lMillisecondDelay, lRandomObjects,
+                lNumberOfDynamiteSticks, lNumberOfBags, lNumberOfPickups, lMapData);
         }
     #endregion
     }

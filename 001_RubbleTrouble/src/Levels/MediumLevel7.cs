@@ -22,24 +22,18 @@ namespace RubbleTrouble.Levels
         {
             string lName = "Medium Level 7";
             string lBackgroundImage = "Backgrounds\\cave7";
-            int lStyle = (int)Level.LevelStyleType.CLEAR_THE_RUBBLE;
-            int lObjective = (int)Level.LevelObjectiveType.CLEAR_JEWELS;
-            uint lTargetScore = 120;
-            uint lTimeLimit = 150;
-            uint lScorePerTreasure = 90;
-            uint i4StarTreasures = 10;
+            LevelStyleType lStyle = Level.LevelStyleType.CLEAR_THE_RUBBLE;
+            LevelObjectiveType lObjective = Level.LevelObjectiveType.CLEAR_JEWELS;
+            uint lSecondsForLevel = 120;
+            uint lNumberOfRocks = 150;
+            uint lNumberToClear = 90;
+            uint lMillisecondDelay = 10;
             
-            // add enough letters here to cover the number of treasures on the map (limited to 20)
-            // for each gate that is opened, add a letter to the list in the same place the number appears on the map
-            // so DE G                          I
-            //    16                            29
-            // for a start point 'E' for Ellie, 'R' for Rubble
-            string lLettersToCollect = "DDDDDERGIMMMSSSSP";
+            string lRandomObjects = "DDDDDERGIMMMSSSSP";
 
-            // level results parameters
-            uint i5StarScore = 10;
-            uint i4StarScore = 10;
-            uint i3StarScore = 10;
+            uint lNumberOfDynamiteSticks = 10;
+            uint lNumberOfBags = 10;
+            uint lNumberOfPickups = 10;
 
             string[] lMapData = new string[] {
                 "XXXXXXXXXXXXXXXXXXXX",
@@ -55,9 +49,9 @@ namespace RubbleTrouble.Levels
                 "[==================]"
             };
 
-            return new LevelType( lName, lBackgroundImage, (LevelStyleType)lStyle, (LevelObjectiveType)lObjective,
-                lTargetScore, lTimeLimit, lScorePerTreasure, i4StarTreasures, lLettersToCollect,
-                i5StarScore, i4StarScore, i3StarScore, lMapData);
+            return new LevelType( lName, lBackgroundImage, lStyle, lObjective,
+                lSecondsForLevel, lNumberOfRocks, lNumberToClear, lMillisecondDelay, lRandomObjects,
+                lNumberOfDynamiteSticks, lNumberOfBags, lNumberOfPickups, lMapData);
         }
     #endregion
     }
