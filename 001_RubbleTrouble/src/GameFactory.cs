@@ -35,18 +35,18 @@ namespace RubbleTrouble
         //=========================================================
         public override void InitializeScreen()
         {
-            int lScreenWidth = (int)(1280);
-            int lScreenHeight = (int)(720);
+            int lScreenWidth = 1280;
+            int lScreenHeight = 720;
 
-            int lWindowWidth = (int)(800);
-            int lWindowHeight = (int)(600);
+            int lWindowWidth = 800;
+            int lWindowHeight = 600;
 
             int lWindowX = lScreenWidth / 2 - lWindowWidth / 2;
             int lWindowY = lScreenHeight / 2 - lWindowHeight / 2;
 
             GameServicesObjects lGSO = GameServicesObjects.GetInstance();
-            lGSO.Graphics.PreferredBackBufferWidth = 1280;
-            lGSO.Graphics.PreferredBackBufferHeight = 720;
+            lGSO.Graphics.PreferredBackBufferWidth = lScreenWidth;
+            lGSO.Graphics.PreferredBackBufferHeight = lScreenHeight;
             lGSO.Graphics.SynchronizeWithVerticalRetrace = true;
             lGSO.Graphics.IsFullScreen = true;
             lGSO.Graphics.GraphicsDevice.Clear(Color.Black);

@@ -74,29 +74,29 @@ namespace RubbleTrouble
 
         public Texture2D GetTexture(string aName)
         {
-            Texture2D tGraphi = null;
+            Texture2D tTexture = null;
 
             if (iTextureMap.ContainsKey(aName))
             {
-                tGraphi = iTextureMap[aName];
+                tTexture = iTextureMap[aName];
             }
             else
             {
-                tGraphi = iGame.Content.Load<Texture2D>(aName);
-                iTextureMap.Add(aName, tGraphi);
+                tTexture = iGame.Content.Load<Texture2D>(aName);
+                iTextureMap.Add(aName, tTexture);
             }
-            return tGraphi;
+            return tTexture;
         }
 
 
-        public uint DefineSpriteSheet(string aSheetName, uint aXSquares, uint aYSquares, uint aPixelsPerSquare, uint aPartionPixels)
+        public uint DefineSpriteSheet(string aSheetName, uint aXSquares, uint aYSquares, uint aPixelsPerSquare, uint aPartitionPixels)
         {
             SpriteSheetType type = new SpriteSheetType();
 
             type.iXSquares = aXSquares;
             type.iYSquares = aYSquares;
             type.iPixelsPerSquare = aPixelsPerSquare;
-            type.iPartitionPixels = aPartionPixels;
+            type.iPartitionPixels = aPartitionPixels;
             if (iSpriteSheetDefinition.ContainsKey(aSheetName))
             {
                 iSpriteSheetDefinition[aSheetName] = type;

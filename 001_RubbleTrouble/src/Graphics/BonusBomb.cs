@@ -24,22 +24,22 @@ namespace RubbleTrouble.Graphics
         protected override void DefineAnimation()
         {
 
-            List<Rectangle> sparkleFrameList = new List<Rectangle>();
+            List<Rectangle> bombFrameList = new List<Rectangle>();
 
             Rectangle frame;
-            AnimationList sparkleFrameImage;
+            AnimationList bombFrameImage;
             if (TextureLibrary.GetInstance().GetRectangle("SpriteSheet",
 	             TextureLibrary.sLetterToGraphicsName["BOMB"],
                  out frame) == true)
                 {
-                    sparkleFrameList.Add(frame);
-                    sparkleFrameImage = new AnimationList(sparkleFrameList, 0);
-                    AddAnimation("STATIC", sparkleFrameImage);
+                    bombFrameList.Add(frame);
+                    bombFrameImage = new AnimationList(bombFrameList, 0);
+                    AddAnimation("STATIC", bombFrameImage);
             }
 
-            iExplosionSprite = new Sprite2D(TextureLibrary.GetInstance().GetTexture("BombExplosionSheet"), ((float)0.2));
+            iExplosionSprite = new Sprite2D(TextureLibrary.GetInstance().GetTexture("BombExplosionSheet"), 0.2f);
 
-            List<Rectangle> dynamiteExplodingFrameList = new List<Rectangle>();
+            List<Rectangle> bombExplodingFrameList = new List<Rectangle>();
             Rectangle exp1;
             Rectangle exp2;
             Rectangle exp3;
@@ -67,21 +67,21 @@ namespace RubbleTrouble.Graphics
             textureLibrary.GetRectangle("BombExplosionSheet", "bombexplosion11", out exp11);
             textureLibrary.GetRectangle("BombExplosionSheet", "bombexplosion12", out exp12);
             textureLibrary.GetRectangle("BombExplosionSheet", "bombexplosion13", out exp13);
-            dynamiteExplodingFrameList.Add(exp1);
-            dynamiteExplodingFrameList.Add(exp2);
-            dynamiteExplodingFrameList.Add(exp3);
-            dynamiteExplodingFrameList.Add(exp4);
-            dynamiteExplodingFrameList.Add(exp5);
-            dynamiteExplodingFrameList.Add(exp6);
-            dynamiteExplodingFrameList.Add(exp7);
-            dynamiteExplodingFrameList.Add(exp8);
-            dynamiteExplodingFrameList.Add(exp9);
-            dynamiteExplodingFrameList.Add(exp10);
-            dynamiteExplodingFrameList.Add(exp11);
-            dynamiteExplodingFrameList.Add(exp12);
-            dynamiteExplodingFrameList.Add(exp13);
-            AnimationList dynamiteExplodingFrameImage = new AnimationList(dynamiteExplodingFrameList, (uint)10);
-            iExplosionSprite.AddAnimation("EXPLOSION", dynamiteExplodingFrameImage);
+            bombExplodingFrameList.Add(exp1);
+            bombExplodingFrameList.Add(exp2);
+            bombExplodingFrameList.Add(exp3);
+            bombExplodingFrameList.Add(exp4);
+            bombExplodingFrameList.Add(exp5);
+            bombExplodingFrameList.Add(exp6);
+            bombExplodingFrameList.Add(exp7);
+            bombExplodingFrameList.Add(exp8);
+            bombExplodingFrameList.Add(exp9);
+            bombExplodingFrameList.Add(exp10);
+            bombExplodingFrameList.Add(exp11);
+            bombExplodingFrameList.Add(exp12);
+            bombExplodingFrameList.Add(exp13);
+            AnimationList bombExplodingFrameImage = new AnimationList(bombExplodingFrameList, 10);
+            iExplosionSprite.AddAnimation("EXPLOSION", bombExplodingFrameImage);
             iExplosionSprite.SetAnimation("EXPLOSION");
         }
 
@@ -260,7 +260,7 @@ namespace RubbleTrouble.Graphics
                                 gridObject.MoveToY = 0;
                                 gridObject.MoveToX = (uint)gridObject.Position.X;
                                 gridObject.StartVelocity = 80;
-                                gridObject.Acceleration = (float)0;
+                                gridObject.Acceleration = 0f;
                                 gridObject.ChangeState(GridObjectTypes.eShakenState);
                             }
                         }

@@ -16,16 +16,16 @@ namespace RubbleTrouble.Graphics
 
         protected override void DefineAnimation()
         {
-            List<Rectangle> platformFrames = new List<Rectangle>();
+            List<Rectangle> dynamiteFrames = new List<Rectangle>();
             Rectangle spriteRectangle;
             
             //STATIC
             if (TextureLibrary.GetInstance().GetRectangle("SpriteSheet", TextureLibrary.sLetterToGraphicsName["DYN"], out spriteRectangle))
             {
-                platformFrames.Add(spriteRectangle);
+                dynamiteFrames.Add(spriteRectangle);
 
-                AnimationList platform = new AnimationList(platformFrames, 0);
-                AddAnimation("STATIC", platform);
+                AnimationList dynamiteAnimation = new AnimationList(dynamiteFrames, 0);
+                AddAnimation("STATIC", dynamiteAnimation);
             }
         }
 
@@ -51,7 +51,7 @@ namespace RubbleTrouble.Graphics
 
         public override bool IsTheSameTypeAs(GridObject aObject)
         {
-            return (aObject is RubbleTrouble.Graphics.BonusDynamite);
+            return (aObject is BonusDynamite);
         }
 
         override protected void DefineVelocityAndGravity()

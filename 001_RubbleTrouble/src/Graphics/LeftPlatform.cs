@@ -14,15 +14,15 @@ namespace RubbleTrouble.Graphics
         
         protected override void DefineAnimation()
         {
-            List<Rectangle> moleFrameList = new List<Rectangle>();
+            List<Rectangle> frameList = new List<Rectangle>();
             Rectangle frame;
             if (TextureLibrary.GetInstance().GetRectangle("SpriteSheet",
                 TextureLibrary.sLetterToGraphicsName["["],
                 out frame) == true)
             {
-                moleFrameList.Add(frame);
-                AnimationList moleFrameImage = new AnimationList(moleFrameList, 0);
-                AddAnimation("STATIC", moleFrameImage);
+                frameList.Add(frame);
+                AnimationList frameImage = new AnimationList(frameList, 0);
+                AddAnimation("STATIC", frameImage);
             }
         }
         

@@ -25,17 +25,17 @@ namespace RubbleTrouble.Graphics
         protected override void DefineAnimation()
         {
 
-            List<Rectangle> sparkleFrameList = new List<Rectangle>();
+            List<Rectangle> mysteryFrameList = new List<Rectangle>();
 
             Rectangle frame;
-            AnimationList sparkleFrameImage;
+            AnimationList mysteryFrameImage;
             if (TextureLibrary.GetInstance().GetRectangle("SpriteSheet",
 	             TextureLibrary.sLetterToGraphicsName["MYSTERY"],
                  out frame) == true)
                 {
-                    sparkleFrameList.Add(frame);
-                    sparkleFrameImage = new AnimationList(sparkleFrameList, 0);
-                    AddAnimation("STATIC", sparkleFrameImage);
+                    mysteryFrameList.Add(frame);
+                    mysteryFrameImage = new AnimationList(mysteryFrameList, 0);
+                    AddAnimation("STATIC", mysteryFrameImage);
             }
 
             List<Rectangle> shakeFrameList = new List<Rectangle>();
@@ -54,8 +54,8 @@ namespace RubbleTrouble.Graphics
             shakeFrameList.Add(frame);
             shakeFrameList.Add(frame);
             shakeFrameList.Add(frame);
-            AnimationList shakeFrameImage = new AnimationList(shakeFrameList, (uint)1);
-            shakeFrameImage.SetScaleRotation(((float)-0.05), ((float)0.05));
+            AnimationList shakeFrameImage = new AnimationList(shakeFrameList, 1);
+            shakeFrameImage.SetScaleRotation(-0.05f, 0.05f);
             AddAnimation("JEWEL", shakeFrameImage);
 
             List<Rectangle> dynamiteExplodingFrameList = new List<Rectangle>();
@@ -111,7 +111,7 @@ namespace RubbleTrouble.Graphics
             dynamiteExplodingFrameList.Add(exp15);
             dynamiteExplodingFrameList.Add(exp16);
             dynamiteExplodingFrameList.Add(exp17);
-            AnimationList dynamiteExplodingFrameImage = new AnimationList(dynamiteExplodingFrameList, (uint)1);
+            AnimationList dynamiteExplodingFrameImage = new AnimationList(dynamiteExplodingFrameList, 1);
             AddAnimation("EXPLOSION", dynamiteExplodingFrameImage);
         }
 

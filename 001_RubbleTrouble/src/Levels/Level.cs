@@ -272,11 +272,11 @@ namespace RubbleTrouble.Levels
 
         public uint CalculateScreenCoordX(uint aGridX)
         {
-            return (uint)(iStartScreenOffsetX + aGridX * iNumberOfPixelsPerSquareX);
+            return iStartScreenOffsetX + aGridX * iNumberOfPixelsPerSquareX;
         }
         public uint CalculateScreenCoordY(uint aGridY)
         {
-            return (uint)(iStartScreenOffsetY + aGridY * iNumberOfPixelsPerSquareY);
+            return iStartScreenOffsetY + aGridY * iNumberOfPixelsPerSquareY;
         }
 
         public void CalculateGridPosition(uint aScreenCoordX, uint aScreenCoordY, ref uint aGridX, ref uint aGridY)
@@ -533,13 +533,11 @@ namespace RubbleTrouble.Levels
 
             iGSO.Graphics.GraphicsDevice.SetRenderTarget(null);
 
-            Texture2D renderTexture = renderTarget;
+            Texture2D returnTexture = new Texture2D(iGSO.Graphics.GraphicsDevice, renderTarget.Width,
+                                                    renderTarget.Height);
+            Color[] textureData = new Color[renderTarget.Width * renderTarget.Height];
 
-            Texture2D returnTexture = new Texture2D(iGSO.Graphics.GraphicsDevice, renderTexture.Width,
-                                                    renderTexture.Height);
-            Color[] textureData = new Color[renderTexture.Width * renderTexture.Height];
-
-            renderTexture.GetData<Color>(textureData);
+            renderTarget.GetData<Color>(textureData);
             returnTexture.SetData<Color>(textureData);
             renderTarget.Dispose();
 

@@ -45,10 +45,10 @@ namespace RubbleTrouble.Menus
             int lScreenWidthPixels = iGSO.Graphics.GraphicsDevice.Viewport.Width;
             int lScreenHeightPixels = iGSO.Graphics.GraphicsDevice.Viewport.Height;
             Vector2 lSize = GetMenuSize();
-            int lMenuX = (lScreenHeightPixels / 2) - (int)(lSize.Y / 2);
-            int lMenuY = (lScreenWidthPixels / 2) - (int)(lSize.X / 2);
+            int lMenuY = (lScreenHeightPixels / 2) - (int)(lSize.Y / 2);
+            int lMenuX = (lScreenWidthPixels / 2) - (int)(lSize.X / 2);
             // Reposition to match screen
-            RepositionMenu(new Vector2(lMenuY, lMenuX));
+            RepositionMenu(new Vector2(lMenuX, lMenuY));
 
             // Create the delegate to cause whoosh transition
             // Create the delegate handler for this menu

@@ -17,7 +17,7 @@ namespace RubbleTrouble.Screens
         private Rectangle iBorderFrame;
 
         private SolveLin.Services.GameServicesObjects iGSO;
-        private string[] iInstructions;
+        private string[] iCreditLines;
         private SpriteFont iFont;
 
         private SelectorControl iControl;
@@ -38,15 +38,15 @@ namespace RubbleTrouble.Screens
         public override void Draw(GameTime aGameTime)
         {
             iGSO.Graphics.GraphicsDevice.Clear(Color.Black);
-            SpriteBatch tGb = SolveLin.Services.GameServicesObjects.GetInstance().SpriteBatch;
+            SpriteBatch tSpriteBatch = SolveLin.Services.GameServicesObjects.GetInstance().SpriteBatch;
 
-            tGb.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied);
-            tGb.Draw(iBorderImage, iBorderFrame, null, Color.White, 0f,
+            tSpriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied);
+            tSpriteBatch.Draw(iBorderImage, iBorderFrame, null, Color.White, 0f,
                 Vector2.Zero, SpriteEffects.None, 1f);
 
             // draw the demo levels and background image
             iDemoLevel.Draw(aGameTime);
-            tGb.Draw(iBackgroundImage, iMainFrame, null, Color.White, 0f,
+            tSpriteBatch.Draw(iBackgroundImage, iMainFrame, null, Color.White, 0f,
                 Vector2.Zero, SpriteEffects.None, 0.35f);
 
             // draw the text in a subsection below the title image
@@ -54,16 +54,16 @@ namespace RubbleTrouble.Screens
             int tXtext = (int)iGSO.WindowSize.X;
 
             int tColumn50 = iGSO.Graphics.GraphicsDevice.Viewport.Width / 2;
-            foreach (string tText in iInstructions)
+            foreach (string tText in iCreditLines)
             {
                 tXtext = tColumn50 - (int)iFont.MeasureString(tText).X/2;
-                tGb.DrawString(iFont, tText, new Vector2(tXtext, tYtext), Color.Cyan);
+                tSpriteBatch.DrawString(iFont, tText, new Vector2(tXtext, tYtext), Color.Cyan);
                 tYtext += (int)iFont.MeasureString(tText).Y;
             }
             tXtext = tColumn50 - (int)iFont.MeasureString("Press (A) to exit").X /2;
-            tGb.DrawString(iFont, "Press (A) to exit", new Vector2(tXtext, tYtext), Color.White);
+            tSpriteBatch.DrawString(iFont, "Press (A) to exit", new Vector2(tXtext, tYtext), Color.White);
 
-            tGb.End();
+            tSpriteBatch.End();
         }
 
         protected override void ScreenUpdate(GameTime aGameTime)
@@ -99,7 +99,7 @@ namespace RubbleTrouble.Screens
             iBorderImage = TextureLibrary.GetInstance().GetTexture(@"Backgrounds/border");
             iFont = iGSO.Game.Content.Load<SpriteFont>("MenuFont");
 
-            iInstructions = new string[] {
+            iCreditLines = new string[] {
                 "CREDITS",
                 "PROGRAMMING: Alex Doe",
                 "",
@@ -115,7 +115,7 @@ namespace RubbleTrouble.Screens
         protected override void UnloadScreenContent()
         {
             iBackgroundImage = null;
-            iInstructions = null;
+            iCreditLines = null;
             AudioPlayer.GetInstance().SoundFX = iStoreSoundFlag;
             iDemoLevel = null;
         }

@@ -931,15 +931,12 @@ namespace RubbleTrouble.Screens
             // Configure the graphics device to draw to the real back buffer again.
             iGSO.Graphics.GraphicsDevice.SetRenderTarget(null);
 
-            // Grab the render target.
-            Texture2D lRenderedScreen = renderTarget;
-
             // Create the paused texture
-            Texture2D lRetVal = new Texture2D(iGSO.Graphics.GraphicsDevice, lRenderedScreen.Width, lRenderedScreen.Height);
+            Texture2D lRetVal = new Texture2D(iGSO.Graphics.GraphicsDevice, renderTarget.Width, renderTarget.Height);
 
             // Get the pixels in the rendered screen
-            Color[] lPixels = new Color[lRenderedScreen.Width * lRenderedScreen.Height];
-            lRenderedScreen.GetData<Color>(lPixels);
+            Color[] lPixels = new Color[renderTarget.Width * renderTarget.Height];
+            renderTarget.GetData<Color>(lPixels);
             renderTarget.Dispose();
 
             // Darken the image

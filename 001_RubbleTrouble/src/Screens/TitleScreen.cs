@@ -250,12 +250,10 @@ namespace RubbleTrouble.Screens
 
             iGSO.Graphics.GraphicsDevice.SetRenderTarget(null);
 
-            Texture2D temp = renderTarget;
+            Texture2D target = new Texture2D(iGSO.Graphics.GraphicsDevice, renderTarget.Width, renderTarget.Height);
 
-            Texture2D target = new Texture2D(iGSO.Graphics.GraphicsDevice, temp.Width, temp.Height);
-
-            Color[] data = new Color[temp.Width * temp.Height];
-            temp.GetData<Color>(data);
+            Color[] data = new Color[renderTarget.Width * renderTarget.Height];
+            renderTarget.GetData<Color>(data);
             target.SetData<Color>(data);
             renderTarget.Dispose();
 

@@ -286,8 +286,8 @@ namespace RubbleTrouble.Graphics.Strings
                 iStartPosition = iPosition;
             }
 
-            Vector2 lStartPosition = new Vector2(aX, aY);
-            Vector2 lDistance = lStartPosition - iStartPosition;
+            Vector2 lEndPosition = new Vector2(aX, aY);
+            Vector2 lDistance = lEndPosition - iStartPosition;
             float lDistanceLength = lDistance.Length();
 
             //work out total distance using kinematics equation
