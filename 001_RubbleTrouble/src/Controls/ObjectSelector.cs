@@ -28,7 +28,7 @@ namespace RubbleTrouble.Controls
         Level iLevel = null;
 
         public ObjectSelector(Level aLevel, SelectorControl aControl, PlayerData aPlayer)
-            : base(TextureLibrary.GetInstance().GetTexture("SpriteSheet"), 0.25f)
+            : base(TextureLibrary.GetInstance().GetTexture("SpriteSheet"), Level.iSelectorLayer)
         {
             iController = aControl;
             iButtonPressTime = TimeSpan.Zero;
@@ -59,10 +59,6 @@ namespace RubbleTrouble.Controls
         {
             SelectorControl.MovementDirectionType lDirection = SelectorControl.MovementDirectionType.NULL;
             SelectorControl.ButtonSelectionType lButton = SelectorControl.ButtonSelectionType.NULL;
-
-            TimeSpan time = aGameTime.TotalGameTime - iButtonPressTime;
-            TimeSpan direction = aGameTime.TotalGameTime - iDirectionTime;
-             
 
             iController.GetMovement(aGameTime, ref lDirection, ref lButton);
 
@@ -199,7 +195,7 @@ namespace RubbleTrouble.Controls
                         {
                             if (lObj.Selected(iPlayer))
                             {
-                                lObj.ScoreAwarded = (uint)((long)lObj.GetScore() * lNumSelected);
+                                lObj.ScoreAwarded = (uint)(lObj.GetScore() * lNumSelected);
                                 lScoreAwarded = lObj.ScoreAwarded;
                                 iPlayer.AddScore(lScoreAwarded);
                                 iPlayer.AddObjectsCleared(1);

@@ -37,7 +37,7 @@ namespace RubbleTrouble.Graphics
                     AddAnimation("STATIC", bombFrameImage);
             }
 
-            iExplosionSprite = new Sprite2D(TextureLibrary.GetInstance().GetTexture("BombExplosionSheet"), 0.2f);
+            iExplosionSprite = new Sprite2D(TextureLibrary.GetInstance().GetTexture("BombExplosionSheet"), Level.iBonusExplosionLayer);
 
             List<Rectangle> bombExplodingFrameList = new List<Rectangle>();
             Rectangle exp1;

@@ -84,7 +84,7 @@ namespace RubbleTrouble.Graphics
         abstract public String GetScoreAwarded();
         abstract public void PlayLandedSoundFX();
 
-        public GridObject(Level aLevel) : base(TextureLibrary.GetInstance().GetTexture("SpriteSheet"), 0.75f)
+        public GridObject(Level aLevel) : base(TextureLibrary.GetInstance().GetTexture("SpriteSheet"), Level.iGridObjectLayer)
         {
             iGSO = GameServicesObjects.GetInstance();
             iGridCellsList = new List<Level.GridCell>(); 
@@ -126,7 +126,7 @@ namespace RubbleTrouble.Graphics
             if (iOverlay1 != Rectangle.Empty)
             {
                 SBatch.Draw(TextureLibrary.GetInstance().GetTexture("SpriteSheet"), iPosition, iOverlay1, Color.White, 0, iOrigin, 
-                            1, SpriteEffects.None, 0.5f);                                
+                            1, SpriteEffects.None, Level.iOverlayLayer);                                
             }
              
             //Explosion graphics

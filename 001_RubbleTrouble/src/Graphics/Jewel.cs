@@ -31,23 +31,23 @@ namespace RubbleTrouble.Graphics
 
             // Initialise the sparkle animation.
             List<Rectangle> lSparkleList = new List<Rectangle>();
-            Rectangle lTexturePosition;
+            Rectangle lSparkle1;
             TextureLibrary lTextureLibrary = TextureLibrary.GetInstance();
-            lTextureLibrary.GetRectangle("SpriteSheet", "sparkle1", out lTexturePosition);
-            Rectangle lPosition1, lPosition2, lPosition3, lPosition4;
-            lTextureLibrary.GetRectangle("SpriteSheet", "sparkle2", out lPosition1);
-            lTextureLibrary.GetRectangle("SpriteSheet", "sparkle3", out lPosition2);
-            lTextureLibrary.GetRectangle("SpriteSheet", "sparkle4", out lPosition3);
-            lTextureLibrary.GetRectangle("SpriteSheet", "sparkle5", out lPosition4);
-            lSparkleList.Add(lTexturePosition);
-            lSparkleList.Add(lPosition1);
-            lSparkleList.Add(lPosition2);
-            lSparkleList.Add(lPosition3);
-            lSparkleList.Add(lPosition4);
+            lTextureLibrary.GetRectangle("SpriteSheet", "sparkle1", out lSparkle1);
+            Rectangle lSparkle2, lSparkle3, lSparkle4, lSparkle5;
+            lTextureLibrary.GetRectangle("SpriteSheet", "sparkle2", out lSparkle2);
+            lTextureLibrary.GetRectangle("SpriteSheet", "sparkle3", out lSparkle3);
+            lTextureLibrary.GetRectangle("SpriteSheet", "sparkle4", out lSparkle4);
+            lTextureLibrary.GetRectangle("SpriteSheet", "sparkle5", out lSparkle5);
+            lSparkleList.Add(lSparkle1);
+            lSparkleList.Add(lSparkle2);
+            lSparkleList.Add(lSparkle3);
+            lSparkleList.Add(lSparkle4);
+            lSparkleList.Add(lSparkle5);
             AnimationList lSparkleAnim = new AnimationList(lSparkleList, 1);
 
             iSparkleSprite = new Sprite2D(TextureLibrary.GetInstance().GetTexture("SpriteSheet"),
-                0.4f);
+                Levels.Level.iSparkleLayer);
             iSparkleSprite.AddAnimation("SPARKLE", lSparkleAnim);
             iSparkleSprite.SetAnimation("SPARKLE");
             iSparkleSprite.SBatch = GameServicesObjects.GetInstance().SpriteBatch;

@@ -157,10 +157,10 @@ namespace RubbleTrouble.Graphics
 			float lTimeSinceMoveStartedSecs = (float)lTimeSinceMoveStarted.TotalMilliseconds/1000;   
 			float lVelocity = iVelocity + aAcceleration * (lTimeSinceMoveStartedSecs);       //Doing the axe calc again
 			float lMetresToMove = lVelocity * lTimeSinceMoveStartedSecs;    //Metres = (metres/second)*seconds
-			UInt32 lPixelsForXMove = (UInt32)(lMetresToMove / aMetresPerPixel);
+			UInt32 lPixelsToMove = (UInt32)(lMetresToMove / aMetresPerPixel);
 
 			lDistanceToMove.Normalize();
-			lDistanceToMove *= (float)lPixelsForXMove; 
+			lDistanceToMove *= (float)lPixelsToMove; 
 
 			//Have we reached our destination? or just moved past it
 			if (lDistanceToMove.Length() >= lSmallestDistanceToDestination)  

@@ -878,21 +878,21 @@ namespace RubbleTrouble.Levels
             }
 
             int sizeOfRockFallPositions = iRockFallPositions.Count();
-            Random aRandom = new Random();
+            Random random = new Random();
             // If rock falls and position is occupied pick another location.
-            bool aFoundPos = false;
+            bool foundPos = false;
             #region Loop to see if any positions available
-            foreach (Vector2 aPos in iRockFallPositions)
+            foreach (Vector2 pos in iRockFallPositions)
             {
-                GridObject aGO = iLevelCells[(int)aPos.X, (int)aPos.Y].GridObject;
-                if (aGO == null)
+                GridObject cellObject = iLevelCells[(int)pos.X, (int)pos.Y].GridObject;
+                if (cellObject == null)
                 {
                     // At least one blank position.
-                    aFoundPos = true;
+                    foundPos = true;
                     break;
                 }
             }
-            if (!aFoundPos)
+            if (!foundPos)
                 return retVal;
             #endregion
             iLastSpawnTime = Time.PlayerTime.GetInstance().ElapsedTime;
@@ -900,7 +900,7 @@ namespace RubbleTrouble.Levels
             int attempt;
             do
             {
-                attempt = aRandom.Next(sizeOfRockFallPositions);
+                attempt = random.Next(sizeOfRockFallPositions);
                 posToRain = iRockFallPositions[attempt];
             } while (iLevelCells[(int)posToRain.X, (int)posToRain.Y].GridObject != null);
 
@@ -908,7 +908,7 @@ namespace RubbleTrouble.Levels
 
             if (!aBonusItem && !aBonusBomb && !aMysteryBonus)
             {
-                int whatObject = aRandom.Next(iLevelData.iRandomObjects.Length);
+                int whatObject = random.Next(iLevelData.iRandomObjects.Length);
                 obj = GraphicsFactory.CreateGridObject(iLevelData.iRandomObjects.Substring(whatObject, 1), this);
                 ++iNumberSpawned;
             }
@@ -926,7 +926,7 @@ namespace RubbleTrouble.Levels
                     {
                         magicPercentError -= objChance / 3;
                     }
-                    int thePick = aRandom.Next(objChance);
+                    int thePick = random.Next(objChance);
                     obj = GraphicsFactory.CreateGridObject((thePick < magicPercentError) ? "BAG" : "DYN", this);
                 }
                 else if (aBonusBomb)

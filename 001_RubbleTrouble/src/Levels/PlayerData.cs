@@ -61,7 +61,7 @@ namespace RubbleTrouble.Levels
                         iBagNumberCoords,
                         iDynNumberCoords,
                         iScoreCoords,
-                        iPercentageCompleteCoords;
+                        iRemainingObjectsCoords;
         private Rectangle iBagRectangle;
         private Rectangle iDynamiteRectangle;
 
@@ -147,7 +147,7 @@ namespace RubbleTrouble.Levels
             iPosition = aPosition;
             iFontCoords = iPosition;
             iScoreCoords = new Vector2(iPosition.X + 80, iPosition.Y);
-            iPercentageCompleteCoords = new Vector2(iPosition.X, iPosition.Y + 20);
+            iRemainingObjectsCoords = new Vector2(iPosition.X, iPosition.Y + 20);
 
             iBagCoords = new Vector2(iPosition.X, iPosition.Y + 50);
             iBagNumberCoords = new Vector2(iPosition.X + 32, iPosition.Y + 50);
@@ -267,7 +267,7 @@ namespace RubbleTrouble.Levels
                               Vector2.Zero,
                               1,
                               SpriteEffects.None,
-                              0.9f);
+                              Level.iPlayerDataLayer);
             lSpriteBatch.Draw(TextureLibrary.GetInstance().GetTexture("SpriteSheet"),
                               iDynamiteCoords,
                               iDynamiteRectangle,
@@ -276,11 +276,11 @@ namespace RubbleTrouble.Levels
                               Vector2.Zero,
                               1,
                               SpriteEffects.None,
-                              0.9f);
-            lSpriteBatch.DrawString(iFont, lBagNumString, iBagNumberCoords, Color.White, 0, Vector2.Zero, 1, SpriteEffects.None, 0.9f);
-            lSpriteBatch.DrawString(iFont, lDynNumString, iDynNumberCoords, Color.White, 0, Vector2.Zero, 1, SpriteEffects.None, 0.9f);
-            lSpriteBatch.DrawString(iFont, GetScoreString(), iScoreCoords, Color.White, 0, Vector2.Zero, 1, SpriteEffects.None, 0.9f);
-            lSpriteBatch.DrawString(iFont, lRemainingObjects, iPercentageCompleteCoords, Color.White, 0, Vector2.Zero, 1, SpriteEffects.None, 0.9f);
+                              Level.iPlayerDataLayer);
+            lSpriteBatch.DrawString(iFont, lBagNumString, iBagNumberCoords, Color.White, 0, Vector2.Zero, 1, SpriteEffects.None, Level.iPlayerDataLayer);
+            lSpriteBatch.DrawString(iFont, lDynNumString, iDynNumberCoords, Color.White, 0, Vector2.Zero, 1, SpriteEffects.None, Level.iPlayerDataLayer);
+            lSpriteBatch.DrawString(iFont, GetScoreString(), iScoreCoords, Color.White, 0, Vector2.Zero, 1, SpriteEffects.None, Level.iPlayerDataLayer);
+            lSpriteBatch.DrawString(iFont, lRemainingObjects, iRemainingObjectsCoords, Color.White, 0, Vector2.Zero, 1, SpriteEffects.None, Level.iPlayerDataLayer);
         }
 
         public void CheckPointsAward(uint aScorePerObject)
@@ -323,7 +323,7 @@ namespace RubbleTrouble.Levels
                 {
                     if (lMyGame1.StoreDevice.IsConnected)
                     {
-                        lContainer = lMyGame1.StoreDevice.OpenContainer("RubbleMuddle");
+                        lContainer = lMyGame1.StoreDevice.OpenContainer(Game1.iContainer);
                         lFileName = Path.Combine(lContainer.Path, iPlayerContinueDataFile);
 
                     }
@@ -378,7 +378,7 @@ namespace RubbleTrouble.Levels
                 {
                     if (lMyGame1.StoreDevice.IsConnected)
                     {
-                        lContainer = lMyGame1.StoreDevice.OpenContainer("RubbleMuddle");
+                        lContainer = lMyGame1.StoreDevice.OpenContainer(Game1.iContainer);
                         lFileName = Path.Combine(lContainer.Path, iPlayerContinueDataFile);
                     }
                 }
@@ -409,7 +409,7 @@ namespace RubbleTrouble.Levels
                 {
                     if (lMyGame1.StoreDevice.IsConnected)
                     {
-                        lContainer = lMyGame1.StoreDevice.OpenContainer("RubbleMuddle");
+                        lContainer = lMyGame1.StoreDevice.OpenContainer(Game1.iContainer);
                         lFileName = Path.Combine(lContainer.Path, iPlayerContinueDataFile);
 
                     }

@@ -192,7 +192,7 @@ namespace RubbleTrouble.Menus
                 iFontString.Update(aGameTime.TotalGameTime);
                 if (iToggleOptions != null)
                 {
-                    int iNextStart = (int)(iFontString.Position.X + (iFontString.MeasurementPixels.X * Scale + 10.0f));
+                    int iNextStart = (int)(iFontString.Position.X + (iFontString.MeasurementPixels.X * Scale + iPixelSpace));
 
                     foreach (KeyValuePair<int, FontString> iPair in iToggleOptions)
                     {

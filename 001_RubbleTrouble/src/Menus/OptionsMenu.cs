@@ -27,8 +27,8 @@ namespace RubbleTrouble.Menus
 
         protected override void LoadMenuContent()
         {
-            int lButtonHeight;
-            int lButtonWidth;
+            int lScreenHeight;
+            int lScreenWidth;
             Vector2 lMenuSize;
             int lMenuStartY;
             int lMenuStartX;
@@ -41,12 +41,12 @@ namespace RubbleTrouble.Menus
             iMenuOptions.Add(new MainMenuOption(iFont, iDrawLevel, Color.White, Color.Cyan, this));
 
             lViewport = iGSO.Graphics.GraphicsDevice.Viewport;
-            lButtonHeight = lViewport.Height;
-            lButtonWidth = iGSO.Graphics.GraphicsDevice.Viewport.Width;
+            lScreenHeight = lViewport.Height;
+            lScreenWidth = iGSO.Graphics.GraphicsDevice.Viewport.Width;
 
             lMenuSize = GetMenuSize();
-            lMenuStartY = lButtonHeight / 2 - ((int)(lMenuSize.Y / 2f));
-            lMenuStartX = lButtonWidth / 2 - ((int)(lMenuSize.X / 2f));
+            lMenuStartY = lScreenHeight / 2 - ((int)(lMenuSize.Y / 2f));
+            lMenuStartX = lScreenWidth / 2 - ((int)(lMenuSize.X / 2f));
             RepositionMenu(new Vector2(lMenuStartX, lMenuStartY));
 
             iDelegate = new MainMenuTransitionDelegate(this);

@@ -233,7 +233,7 @@ namespace RubbleTrouble.Screens
                             lBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied);
 
                             // Draw the paused image (again at a lower priority)
-                            lBatch.Draw(iPausedImage, iPausedFrame, null, Color.White, 0, Vector2.Zero, SpriteEffects.None, 0.99f);
+                            lBatch.Draw(iPausedImage, iPausedFrame, null, Color.White, 0, Vector2.Zero, SpriteEffects.None, Level.iBackgroundLayer);
 
                             // Draw the active menu
                             iPausedMenu.Draw(aGameTime);
@@ -264,11 +264,11 @@ namespace RubbleTrouble.Screens
                         // incoming background image, and one from the outgoing background image
                         if (iTransitionInTexture != null)
                         {
-                            lBatch.Draw(iTransitionInTexture, iScrollInPosition, iScrollInRectangle, Color.White, 0, Vector2.Zero, 1.0f, SpriteEffects.None, 0.99f);
+                            lBatch.Draw(iTransitionInTexture, iScrollInPosition, iScrollInRectangle, Color.White, 0, Vector2.Zero, 1.0f, SpriteEffects.None, Level.iBackgroundLayer);
                         }
                         if (iTransitionOutTexture != null)
                         {
-                            lBatch.Draw(iTransitionOutTexture, iScrollOutPosition, iScrollOutRectangle, Color.White, 0, Vector2.Zero, 1.0f, SpriteEffects.None, 0.99f );
+                            lBatch.Draw(iTransitionOutTexture, iScrollOutPosition, iScrollOutRectangle, Color.White, 0, Vector2.Zero, 1.0f, SpriteEffects.None, Level.iBackgroundLayer );
                         }
 
                         lBatch.End();

@@ -132,7 +132,7 @@ namespace RubbleTrouble.Screens
             {
                 if (gameObject.StoreDevice.IsConnected)
                 {
-                    container = gameObject.StoreDevice.OpenContainer("RubbleMuddle");
+                    container = gameObject.StoreDevice.OpenContainer(Game1.iContainer);
                     highScoreFileName = Path.Combine(container.Path, sHighScoreTableName);
                 }
             }
@@ -186,7 +186,7 @@ namespace RubbleTrouble.Screens
             {
                 if (gameObject.StoreDevice.IsConnected)
                 {
-                    container = gameObject.StoreDevice.OpenContainer("RubbleMuddle");
+                    container = gameObject.StoreDevice.OpenContainer(Game1.iContainer);
                     highScoreFileName = Path.Combine(container.Path, sHighScoreTableName);
                 }
             }

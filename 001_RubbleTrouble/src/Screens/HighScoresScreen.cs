@@ -164,7 +164,7 @@ namespace RubbleTrouble.Screens
 
             // The scores box.
             spriteBatch.Draw(iBackgroundImage, iMainFrame, null, Color.White, 0f, Vector2.Zero,
-                SpriteEffects.None, 0.99f);
+                SpriteEffects.None, Levels.Level.iBackgroundLayer);
 
             foreach (FontString item in iFontScores)
             {
@@ -412,7 +412,7 @@ namespace RubbleTrouble.Screens
             // Check whether the number of letters has been reached.
             if (iFonts.Count >= iNewScore.Length) return;
 
-            FontString lFont = new FontString(iHighScoreFont, aSelectedLetter, 0.3f, 0f);
+            FontString lFont = new FontString(iHighScoreFont, aSelectedLetter, Levels.Level.iHighScoreFontLayer, 0f);
             lFont.Origin = Vector2.Zero;
             lFont.Position = new Vector2(iSelectorSprite.Position.X, iSelectorSprite.Position.Y);
             List<FontStringAnimationFrame> lList = new List<FontStringAnimationFrame>();
@@ -567,13 +567,13 @@ namespace RubbleTrouble.Screens
             if (iEnterNewScore)
             {
                 // Generate the menu selection string.
-                iLetterSelectionFontString = new FontString(iHighScoreFont, iLetterSelectionString, 0.3f, 0f);
+                iLetterSelectionFontString = new FontString(iHighScoreFont, iLetterSelectionString, Levels.Level.iHighScoreFontLayer, 0f);
                 iLetterSelectionFontString.Origin = Vector2.Zero;
                 iLetterSelectionFontString.Position = new Vector2(iGSO.Graphics.GraphicsDevice.Viewport.Width / 2,
                     iPosition.Y + iHighScoreTableYSize + 15);
 
                 // Create the DONE selection font.
-                iDoneSelectionFont = new FontString(iHighScoreFont, "Done", 0.3f, 0f);
+                iDoneSelectionFont = new FontString(iHighScoreFont, "Done", Levels.Level.iHighScoreFontLayer, 0f);
                 iDoneSelectionFont.Position = new Vector2(iGSO.Graphics.GraphicsDevice.Viewport.Width / 2,
                     iLetterSelectionFontString.Position.Y + iLetterSelectionFontString.MeasurementPixels.Y + 5);
 
@@ -591,7 +591,7 @@ namespace RubbleTrouble.Screens
 
                 // Create the selector sprite.
                 iSelectorSprite = new Graphics.Sprite2D(TextureLibrary.GetInstance().GetTexture(
-                    "SpriteSheet"), 0.25f);
+                    "SpriteSheet"), Levels.Level.iSelectorLayer);
                 iSelectorSprite.AddAnimation("SELECT", lPulsingAnim);
                 iSelectorSprite.SetAnimation("SELECT");
                 iSelectorSprite.SBatch = GameServicesObjects.GetInstance().SpriteBatch;

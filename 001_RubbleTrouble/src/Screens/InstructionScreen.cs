@@ -56,12 +56,11 @@ namespace RubbleTrouble.Screens
                                 0.0f,
                                 Vector2.Zero,
                                 SpriteEffects.None,
-                                1.0f - 0.01f);
+                                Level.iBackgroundLayer);
 
             var lFontPos = new Vector2(200, 100);
 
             int lLine = iPageNo * kLinesPerPage;
-            int lPages = iInstructions.Count() / kLinesPerPage;
 
             for (int pageLine = 0; pageLine < kLinesPerPage; pageLine++)
             {

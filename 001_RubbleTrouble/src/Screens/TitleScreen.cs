@@ -53,7 +53,7 @@ namespace RubbleTrouble.Screens
             iDemoLevel.Draw(aGameTime);
             batch.Draw(iBackgroundImage, iBackGroundFrame, null,
                               Color.White, 0.0f, Vector2.Zero, SpriteEffects.None,
-                              0.35f);
+                              Level.iTitleScreenBackgroundLayer);
             iMenu.Draw(aGameTime);
             batch.End();
         }
@@ -245,7 +245,7 @@ namespace RubbleTrouble.Screens
             iDemoLevel.Draw(aGameTime);
             r_SpriteBatch.Draw(iBackgroundImage, iBackGroundFrame, null,
                               Color.White, 0.0f, Vector2.Zero, SpriteEffects.None,
-                              0.35f);
+                              Level.iTitleScreenBackgroundLayer);
             r_SpriteBatch.End();
 
             iGSO.Graphics.GraphicsDevice.SetRenderTarget(null);

@@ -17,7 +17,7 @@ namespace RubbleTrouble.Graphics.GridObjectStates
                                iObject.MoveToY,
                                iObject.StartVelocity,
                                iObject.Acceleration,
-                               (float)0.1,
+                               Levels.Level.METRES_PER_PIXEL,
                                true) == true)
             {
                 iObject.Stationary = true;

@@ -23,7 +23,7 @@ namespace RubbleTrouble.Graphics.GridObjectStates
         public override void Update(GameTime aGameTime, uint aCurrentX, uint aCurrentY)
         {
             if (iObject.MoveTo(iObject.MoveToX, iObject.MoveToY,
-                iObject.StartVelocity, iObject.Acceleration, 0.1f, true))
+                iObject.StartVelocity, iObject.Acceleration, Level.METRES_PER_PIXEL, true))
             {
                 this.iObserver.ChangeState(GridObject.GridObjectTypes.eStationaryState);
                 this.iObject.CalculateGridsOccupied();

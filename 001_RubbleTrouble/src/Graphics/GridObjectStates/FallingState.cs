@@ -20,7 +20,7 @@ namespace RubbleTrouble.Graphics.GridObjectStates
             {
                 iObject.MoveToY = lNewY;
 
-                if (iObject.MoveTo(iObject.MoveToX, iObject.MoveToY, iObject.StartVelocity, iObject.Acceleration, 0.1f, true))
+                if (iObject.MoveTo(iObject.MoveToX, iObject.MoveToY, iObject.StartVelocity, iObject.Acceleration, Level.METRES_PER_PIXEL, true))
                 {
                     lLanded = true;                    
                 }

@@ -39,7 +39,7 @@ namespace RubbleTrouble.Graphics.GridObjectStates
                 this.iObject.MoveToX = (uint)this.iObject.Position.X;
                 this.iObject.MoveToY = tMoveTo;
                 this.iObject.StartVelocity = 0.0f;
-                this.iObject.Acceleration = 9.8f;
+                this.iObject.Acceleration = Sprite2D.GRAVITY_CONSTANT;
                 this.iObserver.ChangeState(GridObject.GridObjectTypes.eFallingState);
             }
         }
