@@ -150,12 +150,12 @@ namespace RubbleTrouble.Menus
                 iToggleOptions = new Dictionary<int, FontString>();
                 int lImageStart = 0;
 
-                foreach (KeyValuePair<int, String> iPair in aToggleOptions)
+                foreach (KeyValuePair<int, String> lPair in aToggleOptions)
                 {
-                    FontString iToggleFontString = new FontString(aFont, iPair.Value, aDrawLevel, 0.0f);
-                    lImageStart += (int)iToggleFontString.MeasurementPixels.X + 5;
+                    FontString lToggleFontString = new FontString(aFont, lPair.Value, aDrawLevel, 0.0f);
+                    lImageStart += (int)lToggleFontString.MeasurementPixels.X + 5;
 
-                    iToggleOptions.Add(iPair.Key, iToggleFontString);
+                    iToggleOptions.Add(lPair.Key, lToggleFontString);
                 }
 
                 iSizeXPixels += iPixelSpace + lImageStart;
@@ -192,30 +192,30 @@ namespace RubbleTrouble.Menus
                 iFontString.Update(aGameTime.TotalGameTime);
                 if (iToggleOptions != null)
                 {
-                    int iNextStart = (int)(iFontString.Position.X + (iFontString.MeasurementPixels.X * Scale + iPixelSpace));
+                    int lNextStart = (int)(iFontString.Position.X + (iFontString.MeasurementPixels.X * Scale + iPixelSpace));
 
-                    foreach (KeyValuePair<int, FontString> iPair in iToggleOptions)
+                    foreach (KeyValuePair<int, FontString> lPair in iToggleOptions)
                     {
-                        FontString iFS = iPair.Value;
-                        iFS.Origin = Vector2.Zero;
+                        FontString lFS = lPair.Value;
+                        lFS.Origin = Vector2.Zero;
 
-                        Vector2 iPosition = iFS.Position;
+                        Vector2 lPosition = lFS.Position;
 
-                        if (iPair.Key == iCurrentToggle)
+                        if (lPair.Key == iCurrentToggle)
                         {
-                            iFS.Colour = iHighlightColour;
-                            iFS.Scale = Scale;
+                            lFS.Colour = iHighlightColour;
+                            lFS.Scale = Scale;
                         }
                         else
                         {
-                            iFS.Colour = iUnHighlightColour;
-                            iFS.Scale = Scale;
+                            lFS.Colour = iUnHighlightColour;
+                            lFS.Scale = Scale;
                         }
-                        iPosition.X = (float)iNextStart;
-                        iPosition.Y = iFontString.Position.Y;
-                        iFS.Position = iPosition;
+                        lPosition.X = (float)lNextStart;
+                        lPosition.Y = iFontString.Position.Y;
+                        lFS.Position = lPosition;
 
-                        iNextStart += (int)(iFS.MeasurementPixels.X * iFS.Scale) + 5;
+                        lNextStart += (int)(lFS.MeasurementPixels.X * lFS.Scale) + 5;
                     }
                 }
 
@@ -232,10 +232,10 @@ namespace RubbleTrouble.Menus
 
                 if (iToggleOptions != null)
                 {
-                    foreach (KeyValuePair<int, FontString> iPair in iToggleOptions)
+                    foreach (KeyValuePair<int, FontString> lPair in iToggleOptions)
                     {
-                        FontString iFS = iPair.Value;
-                        iFS.Draw(aGameTime);
+                        FontString lFS = lPair.Value;
+                        lFS.Draw(aGameTime);
                     }
                 }
                 base.Draw(aGameTime);

@@ -78,17 +78,17 @@ namespace RubbleTrouble.Screens
 
         public void RemoveLastScore()
         {
-            int iKeyToRemove = NegateScore(iLowestScore);
+            int keyToRemove = NegateScore(iLowestScore);
 
-            if (this[iKeyToRemove].Count <= 1)
+            if (this[keyToRemove].Count <= 1)
             {
-                Remove(iKeyToRemove);
+                Remove(keyToRemove);
             }
             else
             {
-                NamesList namesList = this[iKeyToRemove];
-                int iIndex = namesList.Count - 1;
-                namesList.RemoveAt(iIndex);
+                NamesList namesList = this[keyToRemove];
+                int index = namesList.Count - 1;
+                namesList.RemoveAt(index);
             }
 
             iHighestScore = 0;
